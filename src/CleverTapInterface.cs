@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// A callback that takes one string.
+/// </summary>
+public delegate void testFuncCallback(string testString);

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+using TallaFen.Tools.Shop;
+
+public class DefaultTridShopItem : TridShopItem
+{
+    protected override bool OnGetIsActivated() { return true; }
+
+    protected override void OnSetIsActivated(bool pIsActivated) { }
+}
