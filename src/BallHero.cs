@@ -237,7 +237,7 @@ public class BallHero : MonoBehaviour {
 
     public void SetVerticalVelocity(float pVerticalVelocity)
     {
-        var speed = m_Speed;
+        var speed = mSpeed;
         speed.z = pVerticalVelocity;
         Speed = speed;
     }

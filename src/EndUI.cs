@@ -120,7 +120,7 @@ public class EndUI : GameUIPanel {
         string _AppName = TallaFen.Tools.Shop.Shop.Inst.AppName;
         // The screenshot path replaces the default image name, so the share uses the picture taken
         // above.
-        _imagePathToShare = ScreenShotUtil.GetPicturePath ();
+        _imagePathToShare = ShopScreenShotUtil.GetPicturePath ();
         _AppID = _imagePathToShare;
         TallaFen.Tools.IAP.IxlatorIAPSDK.shareApp (_textToShare, _imagePathToShare, _AppName, TallaFen.Tools.Shop.Shop.Inst.AppID);
         AnalysisMgr.Inst.OnUIEvent("UI_End_Share");

@@ -197,7 +197,8 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		set {
 			if (RoundData.Inst.Score != value) {
 				RoundData.Inst.Score = value;
-				this.m_RoundUI.SetScore(Utility<int>.CatchedStrings[RoundData.Inst.Score]);
+				if (!GameMgr.Inst.LevelStart)
+					this.m_RoundUI.SetScore(Utility<int>.CatchedStrings[RoundData.Inst.Score]);
 				int bestScore = GameData.Inst.BestScore;
 				if (value > bestScore && !RoundData.Inst.IsNewRecord) {
 					if (bestScore != 0) {
@@ -232,7 +233,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 	private void Start()
 	{
-		UnityEngine.Debug.Log(ScreenShotUtil.GetPicturePath());
+		UnityEngine.Debug.Log(ShopScreenShotUtil.GetPicturePath());
 		
 		this.InitShop();
 		this.Init();
@@ -433,7 +434,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 	public void TakeScreenShot()
 	{
 		this.m_CaptureScore.text = RoundData.Inst.Score.ToString();
-		ScreenShotUtil.Shot();
+		ShopScreenShotUtil.Shot();
 	}
 
 	private System.Collections.IEnumerator DoLevelWinRound()
@@ -761,7 +762,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		this.m_RoundStarCount++;
 		AudioMgr.Inst.PlayCoinAudio();
 		pObject.ShowCollidingEffect();
-		mLevelNumData[m_LevelNumData - 1] = true;
+		mLevelNumData[m_LevelNumData] = true;
 	}
 	public void hero_coinCollided(Coin pObject)
 	{

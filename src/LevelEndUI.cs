@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GameLogic;
 using System.Collections.Generic;
 
 /// <summary>
@@ -105,7 +104,7 @@ public class LevelEndUI : GameUIPanel {
         string _imagePathToShare = "cloud_ball.png";
         string _AppID = TallaFen.Tools.Shop.Shop.Inst.AppID;
         string _AppName = TallaFen.Tools.Shop.Shop.Inst.AppName;
-        _imagePathToShare = ScreenShotUtil.GetPicturePath ();
+        _imagePathToShare = ShopScreenShotUtil.GetPicturePath ();
         _AppID = _imagePathToShare;
         TallaFen.Tools.IAP.IxlatorIAPSDK.shareApp (_textToShare, _imagePathToShare, _AppName, TallaFen.Tools.Shop.Shop.Inst.AppID);
         AnalysisMgr.Inst.OnUIEvent("UI_End_Share");

@@ -87,7 +87,7 @@ public class TutorialController : MonoBehaviour
 	
 	private IEnumerator Loop() {
 		while (true) {
-			distanceMoved = mHeroTrans.position.z - mHeroPosZ;
+			distanceMoved = mHeroPosZ - mHeroTrans.position.z;
 			if (distanceMoved >= mDistance) {
 				Pause ();
 				break;

@@ -282,3 +282,10 @@ public class Utility<T>
         return numChars[pInput];
     }
 }
+
+/// <summary>
+/// The non-generic name the callers use.
+/// </summary>
+public class Utility : Utility<object>
+{
+}

@@ -1,7 +1,7 @@
 namespace TallaFen.Tools.Shop
 {
     /// <summary>
-    /// Each value is its own bit, from 1&lt;&lt;1 to 1&lt;&lt;8, so values can be combined as
+    /// Each value is its own bit, from 1&lt;&lt;1 to 1&lt;&lt;9, so values can be combined as
     /// flags; bit 0 is unused.
     /// </summary>
     public enum ItemUnlockType
@@ -44,6 +44,11 @@ namespace TallaFen.Tools.Shop
         /// <summary>
         /// Unlocked through Instagram.
         /// </summary>
-        Instagram = 1 << 8
+        Instagram = 1 << 8,
+
+        /// <summary>
+        /// Unlocked by a medal.
+        /// </summary>
+        Medal = 1 << 9
     }
 }
