@@ -96,6 +96,8 @@ public class CheckpointUI : GameUIPanel
     /// <param name="levelNum"></param>
     public void StartBtn_OnClick(int levelNum)
     {
+        m_CSVFileHelper.InitLevel(levelNum);
+
         if (mIsFadingOut)
             return;
 

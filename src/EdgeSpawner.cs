@@ -317,6 +317,11 @@ public partial class EdgeSpawner : MonoBehaviour
 		CreateWalls (tPath);
 		CreateCoins (tPath);
 		CreateStars (tPath);
+		CreateEdgeColliders (tPath);
+		// A path holds one bird, so the tiles roll in turn until one gets it.
+		foreach (Tile tTile in tPath.Tiles) {
+			if (tPath.Bird == null) CreateBirdInTrees (tTile, tPath);
+		}
 		
 		// add to mgr
 		pLevelMgr.AddPath (tPath);
@@ -356,9 +361,7 @@ public partial class EdgeSpawner : MonoBehaviour
 		IRampPathData tData = tPath.PathData as IRampPathData;
 		Vector2 tCoinPos = tData.BonusData.Position;
 		Vector3 tBonusPos = tPath.BonusCoinTrans.position;
-		// The bonus coin x is added to the coin's current x, so it shifts from where it was, but z
-		// is set fresh from the path start.
-		tBonusPos.x += tCoinPos.x;
+		tBonusPos.x = tStartPos.x + tCoinPos.x;
 		tBonusPos.z = tStartPos.z + tCoinPos.y;
 		tPath.BonusCoinTrans.position = tBonusPos;
 		
@@ -367,6 +370,7 @@ public partial class EdgeSpawner : MonoBehaviour
 		CreateWalls (tPath);
 		CreateCoins (tPath);
 		CreateStars (tPath);
+		CreateEdgeColliders (tPath);
 		
 		// add to mgr
 		pLevelMgr.AddPath (tPath);
@@ -395,6 +399,7 @@ public partial class EdgeSpawner : MonoBehaviour
 		CreatePathGround (tPath);
 		CreateCoins (tPath);
 		CreateStars (tPath);
+		CreateEdgeColliders (tPath);
 		
 		if(pData.RoadType == RoadType.BrokenNarrow)
 		{
@@ -943,6 +948,25 @@ public partial class EdgeSpawner : MonoBehaviour
 			tNarrowOffsetX = m_RoadCenter.x + tData.RightOffset;
 			tRPos.x = tNarrowOffsetX + tNarrowWidthHalf + tWidthHalf;
 			tLPos.x = tNarrowOffsetX - tNarrowWidthHalf - tWidthHalf;
+		}
+	}
+	
+	/// <summary>
+	/// Puts the narrow strip's two edges along its sides, at its HorizontalOffset and over its
+	/// length, as CreateEdgeColliders(IDoubleNarrowPath) does for each lane.
+	/// </summary>
+	private void CreateStartColliders(INarrowPath pPath)
+	{
+		INarrowPathData tData = pPath.PathData as INarrowPathData;
+		Vector3 tPos = Utility.TransFowardThePath (tData.StartPos, tData.Length * 0.5f);
+		tPos.x = m_RoadCenter.x + tData.HorizontalOffset;
+		tPos.y = m_Pool.m_EdgeColliderTemplate.Trans.position.y;
+		float tOffsetX = m_Pool.m_NarrowTileTemplate.Width * 0.5f + Utility.GetMeshSize (m_Pool.m_EdgeColliderTemplate.Trans).x * 0.5f + 0.5f;
+		for(int j = -1; j <= 1; j += 2)
+		{
+			EdgeCollider tCol = m_Pool.GetNewCollider ();
+			tCol.Trans.position = Utility.TransLeftThePath (tPos, j * tOffsetX);
+			Utility.ScaleMesh (tCol.Trans, new Vector3 (0.0f, 0.0f, 1.0f), new Vector3 (0.0f, 0.0f, tData.Length));
 		}
 	}
 	

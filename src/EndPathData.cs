@@ -4,7 +4,7 @@ using UnityEngine;
 /// Final segment of a level, with a random tile count and no coins.
 /// </summary>
 [System.Serializable]
-public class EndPathData : PathData
+public class EndPathData : PathData, IEndPathData
 {
     public int m_ShortestTileCount;
 

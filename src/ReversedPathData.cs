@@ -37,14 +37,14 @@ public class ReversedPathData : PathData, IReversedPathData
         int min = 0;
         int max = 1;
 
-        int value = Random.Range(min, max + 1);
+        int value = UnityEngine.Random.Range(min, max + 1);
 
         holder.IsWallReversed = value == min;
 
         StarData starHolder = holder.StarData;
 
-        // Mirrors every wall across x = 0 whatever IsWallReversed holds.
-        holder.ReverseWalls();
+        // Mirrors every wall across x = 0 when IsWallReversed is set.
+        if (holder.IsWallReversed) holder.ReverseWalls();
 
         CoinData coinHolder = holder.CoinData;
         coinHolder.GenerateCoinPos(holder.Length);
@@ -64,17 +64,19 @@ public class ReversedPathData : PathData, IReversedPathData
         mStarData.m_X = xPos;
     }
     /// <summary>
-    /// The sign of x is flipped, so a wall at x = 2.5 moves to -2.5.
+    /// The sign of x is flipped, so a wall at x = 2.5 moves to -2.5. The flipped walls are this
+    /// holder's own copies, so the template's walls stay as they are.
     /// </summary>
     void ReverseWalls()
     {
         WallData[] wallData = m_WallData;
+        m_WallData = new WallData[wallData.Length];
 
-        foreach (WallData wall in wallData)
+        for (int i = 0; i < wallData.Length; i++)
         {
-            Vector3 temp = wall.Position;
+            Vector3 temp = wallData[i].Position;
             temp.x = -temp.x;
-            wall.Position = temp;
+            m_WallData[i] = new WallData(temp, wallData[i].WallType, wallData[i].Side);
         }
     }
 }

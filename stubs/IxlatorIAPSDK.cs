@@ -1,0 +1,100 @@
+// Stands in for the Ixlator ads/billing/social SDK (TallaFen.Tools.IAP.IxlatorIAPSDK): billing answers
+// unpaid and restores nothing, banners keep a state, a push ad is never fetched, a rewarded video is
+// ready once fetched, and rate/leaderboard/score/share/e-mail/follow/like/app wall/big ads are recorded and logged.
+using System.Collections.Generic;
+
+namespace TallaFen.Tools.IAP
+{
+    public static class IxlatorIAPSDK
+    {
+        // The calls made, as "name(arg1, arg2)", in order.
+        public static readonly List<string> Calls = new List<string>();
+
+        // What a purchase answers: 0 unpaid. Only a test sets it to 1 (paid).
+        public static int PurchaseSuccess;
+
+        public static bool BannerShown { get; private set; }
+        public static bool BannerRemoved { get; private set; }
+
+        static bool mVideoReady;
+        static delfinshRewardedVedioCallBack mVideoFinished;
+
+        public static void Reset()
+        {
+            Calls.Clear();
+            PurchaseSuccess = 0;
+            BannerShown = BannerRemoved = mVideoReady = false;
+            mVideoFinished = null;
+        }
+
+        static void Record(string name, params object[] args)
+        {
+            string call = name + "(" + string.Join(", ", args) + ")";
+            Calls.Add(call);
+            UnityEngine.Debug.Log("IxlatorIAPSDK." + call);
+        }
+
+        // Billing
+        public static void purchase(string productId, delpurchaseCallBack callBack)
+        {
+            Record("purchase", productId);
+            callBack(productId, PurchaseSuccess);
+        }
+
+        public static void getProductPrice(string productId, delgetProductPriceCallBack callBack)
+        {
+            callBack(productId, string.Empty, string.Empty, 0);
+        }
+
+        public static void restorePurchase() { Record("restorePurchase"); }
+
+        // Banners and interstitials
+        public static void initBannerAndInterstitial(int position) { BannerShown = !BannerRemoved; }
+        public static void showBanner() { BannerShown = !BannerRemoved; }
+        public static void hideBanner() { BannerShown = false; }
+        public static void removeBanner() { BannerShown = false; BannerRemoved = true; }
+
+        // Push ads: never fetched.
+        public static bool ifSucFetchPushAd() { return false; }
+        public static void showPushAd() { }
+
+        // Rewarded video
+        public static void fetchIncentivizedVideo() { mVideoReady = true; }
+        public static bool ifSucFetchIncentivizedVideo() { return mVideoReady; }
+
+        public static void showIncentivizedVideo()
+        {
+            if (!mVideoReady)
+                return;
+            mVideoReady = false;
+            Record("showIncentivizedVideo");
+            if (mVideoFinished != null)
+                mVideoFinished("IncentivizedVideo");
+        }
+
+        // Callbacks
+        public static void setAudioCallBack(string objName, delstartAudioCallBack start, delfinishAudioCallBack finish) { }
+        public static void setPushADCallBack(string objName, delpushadcloseCallBack close, delpushadshowCallBack show) { }
+        public static void setAppWallCallBack(string objName, delAppWallClickCallBack click, delAppWallCloseCallBack close) { }
+
+        public static void setIncentivizedVedioCallBack(string objName, delfinshRewardedVedioCallBack finished, delnotfinshRewardedVedioCallBack notFinished)
+        {
+            mVideoFinished = finished;
+        }
+
+        // Recorded calls
+        public static void showRateApp(string androidId, string appleId) { Record("showRateApp", androidId, appleId); }
+        public static void showIRate() { Record("showIRate"); }
+        public static void authenticateLocalPlayer() { Record("authenticateLocalPlayer"); }
+        public static void showLeaderboard(string leaderboardId) { Record("showLeaderboard", leaderboardId); }
+        public static void submitScoreToCatagory(int score, string leaderboardId) { Record("submitScoreToCatagory", score, leaderboardId); }
+        public static void shareApp(string text, string imagePath, string appName, string appId) { Record("shareApp", text, imagePath, appName, appId); }
+        public static void emailTo(string address, string subject) { Record("emailTo", address, subject); }
+        public static void twitterFollow() { Record("twitterFollow"); }
+        public static void dianZan() { Record("dianZan"); }
+        public static void showAppWall() { Record("showAppWall"); }
+        public static bool isSucFetchAppWall() { return false; }
+        public static void showBigAd() { Record("showBigAd"); }
+        public static void addBigAd() { Record("addBigAd"); }
+    }
+}

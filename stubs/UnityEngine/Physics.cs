@@ -1,0 +1,55 @@
+// Stands in for Unity's physics components: colliders as axis-aligned boxes, a Rigidbody that moves by its
+// velocity (no gravity, no solver), and the Collision passed to OnCollisionEnter. Host runs the overlap checks.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+
+        internal virtual Bounds LocalBounds
+        {
+            get
+            {
+                MeshFilter mf = GetComponent<MeshFilter>();
+                Mesh mesh = mf == null ? null : mf.sharedMesh;
+                return mesh == null ? new Bounds(Vector3.zero, Vector3.zero) : mesh.bounds;
+            }
+        }
+
+        // The world box around the local bounds, scaled, rotated and moved as the transform says.
+        public Bounds bounds => transform.WorldBounds(LocalBounds);
+
+        public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        internal override Bounds LocalBounds => new Bounds(center, size);
+    }
+
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh;
+        internal override Bounds LocalBounds => sharedMesh == null ? base.LocalBounds : sharedMesh.bounds;
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic;
+        public bool useGravity = true;
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+        public float maxAngularVelocity = 7f;
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+    }
+}
