@@ -526,7 +526,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 				pos = m_ButtonUI.m_Image [m_LevelNum].transform.position;
 			}
 			this.m_Write.transform.position = pos;
-			this.m_Write.GetComponentInChildren<UnityEngine.UI.Text> ().text = "+" + coin.ToString ();
+			this.m_Write.GetComponentInChildren<UnityEngine.UI.Text> (true).text = "+" + coin.ToString ();
 			yield return new UnityEngine.WaitForSeconds (0.25f);
 			this.m_Write.gameObject.SetActive (true);
 			yield return new UnityEngine.WaitForSeconds (0.25f);

@@ -38,7 +38,13 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic;
+        private bool mKinematic;
+        // A body made kinematic loses its velocity, as in Unity.
+        public bool isKinematic
+        {
+            get { return mKinematic; }
+            set { mKinematic = value; if (value) { velocity = Vector3.zero; angularVelocity = Vector3.zero; } }
+        }
         public bool useGravity = true;
         public Vector3 velocity;
         public Vector3 angularVelocity;
