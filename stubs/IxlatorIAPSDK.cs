@@ -1,4 +1,4 @@
-// Stands in for the Ixlator ads/billing/social SDK (TallaFen.Tools.IAP.IxlatorIAPSDK): billing answers
+// Stands in for the ads/billing/social SDK (TallaFen.Tools.IAP.IxlatorIAPSDK): billing answers
 // unpaid and restores nothing, banners keep a state, a push ad is never fetched, a rewarded video is
 // ready once fetched, and rate/leaderboard/score/share/e-mail/follow/like/app wall/big ads are recorded and logged.
 using System.Collections.Generic;
