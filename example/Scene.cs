@@ -99,10 +99,10 @@ public static class Scene
 
     static void BuildPool(ModulePool p, Transform scene)
     {
-        // The scene's own first tile, under the ball, with an edge on each side.
+        // The scene's own first tile, under the ball, with an edge on each side as the spawner puts them.
         p.m_StartTile = TileOf("StartTile", scene, RoadType.Normal, null, 16f, 0f);
-        Box(Tagged("Edge", scene, new Vector3(12.5f, 0.5f, 0f)), new Vector3(10f, 10f, 204f), true);
-        Box(Tagged("Edge", scene, new Vector3(-12.5f, 0.5f, 0f)), new Vector3(10f, 10f, 204f), true);
+        Box(Tagged("Edge", scene, new Vector3(10.625f, 0.5f, 0f)), new Vector3(4.25f, 10f, 204f), true);
+        Box(Tagged("Edge", scene, new Vector3(-10.625f, 0.5f, 0f)), new Vector3(4.25f, 10f, 204f), true);
 
         GameObject prefabs = Go("Prefabs", scene);
         prefabs.SetActive(false);
@@ -127,37 +127,44 @@ public static class Scene
         p.m_CoinTemplate = Pickup<Coin>("Doll", t);
         p.m_StarTemplate = Pickup<Star>("Star", t);
         p.m_BirdTemplate = Add<Animator>("Bird", t).gameObject.AddComponent<Bird>();
-        p.m_EdgeColliderTemplate = MeshTrigger(Tagged("Edge", t, new Vector3(0f, 0.5f, 0f)), new Vector3(6f, 10f, 1f)).gameObject.AddComponent<EdgeCollider>();
+        // Nothing falls here, so a road's edges are what end a round: each reaches out past where the ball can be
+        // on the road before (the 16 wide road, a lane), so that a ball off the road always meets one.
+        p.m_EdgeColliderTemplate = MeshTrigger(Tagged("Edge", t, new Vector3(0f, 0.5f, 0f)), new Vector3(4.25f, 10f, 1f)).gameObject.AddComponent<EdgeCollider>();
         p.m_CoinEffectTemplate = Effect<CoinEffect>("CoinEffect", t);
         p.m_StarEffectTemplate = Effect<StarEffect>("StarEffect", t);
         p.m_GetCoinEffectTemplate = Effect<GetCoinEffect>("GetCoinEffect", t);
     }
 
-    // Template names are the ones the level rows of src/Resources name.
+    // Template names are the ones the level rows of src/Resources name. GameMgr builds one path per 200
+    // units the ball rolls, so each template's road is about 200 long: one 204 tile, or 4 to 6 narrow tiles
+    // of 40. Walls and stars lie within it (z from the path's start, x from the road's centre), the walls (12 deep)
+    // from 80 to 150, so that a ball coming off a lane can steer round the first and reach a lane after the last.
     static void BuildLevels(LevelGenerator g, Transform t)
     {
         g.m_StartTemplate = Sections(t, ("Start", Road(Normal(), 1, 3, null)));
         g.m_SimpleTemplates = Sections(t,
-            ("Simple1", Road(Normal(), 2, 4, null, Alt(5f, 150f), Alt(-5f, 300f))),
-            ("Simple2", Road(new NarrowPathData(RoadType.Narrow, O, O) { m_ShortestTileCount = 3 }, 5, 2, null)),
-            ("Simple3", Road(Normal(), 2, 4, null, Par(6.5f, 200f), Par(-6.5f, 200f))));
+            ("Simple1", Road(Normal(), 1, 3, null, Alt(5f, 100f), Alt(-5f, 145f))),
+            ("Simple2", Road(new NarrowPathData(RoadType.Narrow, O, O) { m_ShortestTileCount = 4, m_MinX = -0.5f, m_MaxX = 0.5f }, 6, 2, null)),
+            ("Simple3", Road(Normal(), 1, 3, null, Par(6.5f, 120f), Par(-6.5f, 120f))));
         g.m_NormalTemplates = Sections(t,
-            ("Normal1", Road(Normal(), 2, 5, new StarData(new Vector3(0f, 0f, 200f), 1), Alt(5f, 100f), Alt(-5f, 300f))),
-            ("Normal2", Road(new ReversedPathData(RoadType.Normal, O, O, 0), 2, 5, new StarData(new Vector3(-1f, 0f, 200f), 2),
-                Alt(5f, 120f), Alt(-5f, 250f), Alt(5f, 380f))),
-            ("Normal3", Road(Normal(), 2, 5, new StarData(new Vector3(0f, 0f, 300f), 3), Par(6.5f, 150f), Par(-6.5f, 150f), Alt(5f, 300f))),
+            ("Normal1", Road(Normal(), 1, 4, new StarData(new Vector3(0f, 0f, 60f), 1), Alt(5f, 100f), Alt(-5f, 145f))),
+            ("Normal2", Road(new ReversedPathData(RoadType.Normal, O, O, 0), 1, 4, new StarData(new Vector3(-1f, 0f, 60f), 2),
+                Alt(5f, 85f), Alt(-5f, 115f), Alt(5f, 145f))),
+            ("Normal3", Road(Normal(), 1, 4, new StarData(new Vector3(0f, 0f, 50f), 3), Par(6.5f, 85f), Par(-6.5f, 85f), Alt(5f, 140f))),
             ("Normal4", Road(Lanes(new DoubleNarrowPathData(RoadType.DoubleNarrow, O, O)), 6, 0, null)));
         g.m_HardTemplates = Sections(t,
-            ("Hard1", Road(Normal(), 2, 6, null, Alt(5f, 80f), Alt(-5f, 180f), Alt(5f, 280f), Alt(-5f, 380f))),
+            ("Hard1", Road(Normal(), 1, 5, null, Alt(5f, 80f), Alt(-5f, 103f), Alt(5f, 126f), Alt(-5f, 150f))),
             ("Hard2", Road(Lanes(new BrokenNarrowPathData(RoadType.BrokenNarrow, O, O) { m_MinBrokenTileCount = 2, m_MaxBrokenTileCount = 3 }), 6, 0, null)),
             ("Hard3", Road(new RampPathData(RoadType.Ramp, O, O, 0)
                 {
                     m_BonusPathSettings = new PathSettings { m_HeroSpeed = -120f, m_RoatationX = 385f },
-                    m_BonusData = new BonusData { m_MinX = -2f, m_MaxX = 2f, m_MinZ = -300f, m_MaxZ = -150f }
-                }, 2, 4, new StarData(new Vector3(0f, 0f, 60f), 0), Alt(5f, 340f))),
-            ("Hard4", Road(new ReversedPathData(RoadType.Normal, O, O, 0), 2, 6, null,
-                Par(6.5f, 100f), Par(-6.5f, 100f), Alt(5f, 250f), Par(6.5f, 380f), Par(-6.5f, 380f))));
-        g.m_LevelEndTemplate = Sections(t, ("End", Road(new EndPathData(RoadType.Normal, O, O) { m_ShortestTileCount = 2 }, 3, 0, null)))[0];
+                    m_BonusData = new BonusData { m_MinX = -2f, m_MaxX = 2f, m_MinZ = -150f, m_MaxZ = -60f }
+                }, 1, 4, new StarData(new Vector3(0f, 0f, 40f), 0), Alt(5f, 140f))),
+            ("Hard4", Road(new ReversedPathData(RoadType.Normal, O, O, 0), 1, 5, null,
+                Par(6.5f, 80f), Par(-6.5f, 80f), Alt(5f, 115f), Par(6.5f, 150f), Par(-6.5f, 150f))));
+        // One end tile: the ball wins as it rolls onto it, near the end of the level's length (what the percent
+        // counts).
+        g.m_LevelEndTemplate = Sections(t, ("End", Road(new EndPathData(RoadType.Normal, O, O) { m_ShortestTileCount = 1 }, 1, 0, null)))[0];
         g.m_TutorialTempalte = Sections(t, ("Tutorial", Road(Normal(), 2, 0, null)))[0];
         g.m_RampPathBak = g.m_StartTemplate[0].m_Template;
     }
@@ -165,11 +172,12 @@ public static class Scene
     static PathData Normal() { return new PathData(RoadType.Normal, O, O, 0, default(PathSettings)); }
     static CoinData Coins(int n, float spread = 6f) { return new CoinData(0) { m_CoinCount = n, m_MinX = -spread, m_MaxX = spread }; }
 
-    // Two lanes far enough apart that the edges of one do not reach into the other.
+    // Two lanes far enough apart that the inner edge of one (0.5 off its tile, 4.25 wide) does not reach the other,
+    // and near enough that a ball from either lane can reach a narrow strip and back.
     static T Lanes<T>(T d) where T : DoubleNarrowPathData
     {
         d.m_ShortestTileCount = 4;
-        d.m_LeftMinX = -7.5f; d.m_LeftMaxX = -6.9f; d.m_RightMinX = 6.9f; d.m_RightMaxX = 7.5f;
+        d.m_LeftMinX = -6.2f; d.m_LeftMaxX = -6.05f; d.m_RightMinX = 6.05f; d.m_RightMaxX = 6.2f;
         d.m_LeftCoinData = Coins(2, 2f);
         d.m_RightCoinData = Coins(2, 2f);
         return d;
@@ -226,7 +234,7 @@ public static class Scene
         Obstacle wall = g.AddComponent<Obstacle>();
         wall.m_WallType = type;
         wall.m_Side = side;
-        Box(g, new Vector3(6f, 3f, 4f), false);
+        Box(g, new Vector3(6f, 3f, 12f), false);
         Rend(g, name);
         wall.m_ShadowRenderer = Add<SpriteRenderer>("Shadow", g.transform);
         return wall;
@@ -235,7 +243,7 @@ public static class Scene
     static T Pickup<T>(string tag, Transform parent) where T : Component
     {
         GameObject g = Tagged(tag, parent, new Vector3(0f, 0.5f, 0f));
-        Box(g, new Vector3(1.5f, 1.5f, 3f), true);
+        Box(g, new Vector3(1.5f, 1.5f, 8f), true);
         Rend(g, tag);
         return g.AddComponent<T>();
     }
@@ -257,7 +265,7 @@ public static class Scene
         StartUI home = gm.m_HomeUI = tut.m_HomeUI = Panel<StartUI>(c, "StartUI");
         Transform h = home.transform;
         Btn(h, "Panel", home.Panel_OnClick);
-        Anim(Txt(h, "Title", "JUST ROLLING"));
+        Anim(Txt(h, "Title", "ROLLING BALL"));
         foreach ((string name, UnityAction call) in new (string, UnityAction)[] {
             ("Start", home.StartBtn_OnClick), ("Shop", home.ShopBtn_OnClick), ("Checkpoint", home.Checkpoint_OnClick),
             ("Settings", home.SettingsBtn_OnClick), ("Help", home.HelpBtn_OnClick), ("Rate", home.RateBtn_OnClick),
@@ -386,7 +394,8 @@ public static class Scene
         tu.m_FinishedButtonGO = tu.m_FinishedButton.gameObject;
         tu.m_SpriteAnimator = Img(tt, "Hand", "Hand").gameObject.AddComponent<Animator>();
 
-        gm.m_Hint = Ui("Hint", c);
+        // The home screen's pop-up about levels and challenges (shown once, after the first round).
+        gm.m_Hint = Ui("Hint", h);
         Txt(gm.m_Hint.transform, "Text", "New: levels and daily challenges!");
         Btn(gm.m_Hint.transform, "IKnow", home.IKnow_OnClick);
         Btn(gm.m_Hint.transform, "IKnowLevel", gm.IKnowLevel);
@@ -401,8 +410,8 @@ public static class Scene
 
     static void BuildShop(GameMgr gm, Shop shop)
     {
-        shop.m_AppID = "com.example.justrolling";
-        shop.m_AppName = "Just Rolling";
+        shop.m_AppID = "com.example.rollingball";
+        shop.m_AppName = "Rolling Ball";
         shop.m_NoAdsProductID = "noads";
         shop.m_AudioSource = shop.gameObject.AddComponent<AudioSource>();
         Transform t = shop.transform;

@@ -28,7 +28,7 @@ public partial class EdgeSpawner : MonoBehaviour
 																	};
 	/// <summary>
 	/// Size of the random path buffer; GenerateDatas fills every slot, and CreateObjects reads one
-	/// slot per call without wrapping.
+	/// slot per call, filling the buffer again once it is used up.
 	/// </summary>
 	private const int PATH_COUNT = 128;
 	/// <summary>
@@ -136,6 +136,7 @@ public partial class EdgeSpawner : MonoBehaviour
 		}
 		else
 		{
+			if (mCurrentPathIndex == PATH_COUNT) { mCurrentPathIndex = 0; GenerateDatas (); }
 			tPathData = mPathDatas[mCurrentPathIndex++];
 		}
 		CreatePath (tPathData, m_Mgr);

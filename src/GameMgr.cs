@@ -714,9 +714,9 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		if (Percent > 100)
 			Percent = 100;
 		this.mBallDistanceMoved += this.mLastDistance - pDistance;
-		if (this.mBallDistanceMoved >= this.INTERVAL_NEW_PATH) {
+		while (this.mBallDistanceMoved >= this.INTERVAL_NEW_PATH) {
 			this.m_Spawner.CreateNewObjects();
-			this.mBallDistanceMoved = 0f;
+			this.mBallDistanceMoved -= this.INTERVAL_NEW_PATH;
 		}
 		this.mLastDistance = pDistance;
 	}
