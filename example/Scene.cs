@@ -23,7 +23,7 @@ public static class Scene
     static readonly Vector3 O = Vector3.zero;
 
     // Builds the whole scene under an inactive root, then activates it (every Awake before any Start).
-    public static GameObject Build()
+    public static void Build()
     {
         sArgs.Clear();
         GameObject root = Root = new GameObject("Scene");
@@ -91,7 +91,6 @@ public static class Scene
         BuildShop(gm, Add<Shop>("Shop", r));
 
         root.SetActive(true);
-        return root;
     }
 
     //--------------------------------------------------------------------------------

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -60,19 +61,13 @@ public class CSVFileHelper
     private static MyList ToMyList(string[] pRow)
     {
         LevelGenerator generator = GameMgr.Inst.m_Spawner.m_LevelGenerator;
-        LevelSection[][] groups = { generator.m_StartTemplate, generator.m_SimpleTemplates, generator.m_NormalTemplates, generator.m_HardTemplates };
+        LevelSection[] sections = generator.m_StartTemplate.Concat(generator.m_SimpleTemplates)
+            .Concat(generator.m_NormalTemplates).Concat(generator.m_HardTemplates).ToArray();
         MyList list = new MyList(pRow.Length - 1);
         for (int i = 1; i < pRow.Length; i++)
         {
             string name = pRow[i].Trim();
-            foreach (LevelSection[] group in groups)
-            {
-                foreach (LevelSection section in group)
-                {
-                    if (section.Template.name == name)
-                        list.m_LevelTemplate[i - 1] = section;
-                }
-            }
+            list.m_LevelTemplate[i - 1] = Array.FindLast(sections, section => section.Template.name == name);
             if (list.m_LevelTemplate[i - 1] == null)
                 throw new ArgumentException("No path template named " + name);
         }

@@ -14,8 +14,6 @@ namespace GameAnalyticsSDK
             Debug.Log("[GameAnalytics] " + line);
         }
 
-        public static void NewDesignEvent(string eventName) { Record("Design " + eventName); }
-
         public static void NewDesignEvent(string eventName, float eventValue) { Record("Design " + eventName + " " + eventValue); }
 
         public static void NewProgressionEvent(GAProgressionStatus progressionStatus, string progression01)

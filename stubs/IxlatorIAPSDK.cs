@@ -10,20 +10,15 @@ namespace TallaFen.Tools.IAP
         // The calls made, as "name(arg1, arg2)", in order.
         public static readonly List<string> Calls = new List<string>();
 
-        // What a purchase answers: 0 unpaid. Only a test sets it to 1 (paid).
-        public static int PurchaseSuccess;
-
         public static bool BannerShown { get; private set; }
-        public static bool BannerRemoved { get; private set; }
 
-        static bool mVideoReady;
+        static bool mBannerRemoved, mVideoReady;
         static delfinshRewardedVedioCallBack mVideoFinished;
 
         public static void Reset()
         {
             Calls.Clear();
-            PurchaseSuccess = 0;
-            BannerShown = BannerRemoved = mVideoReady = false;
+            BannerShown = mBannerRemoved = mVideoReady = false;
             mVideoFinished = null;
         }
 
@@ -38,7 +33,7 @@ namespace TallaFen.Tools.IAP
         public static void purchase(string productId, delpurchaseCallBack callBack)
         {
             Record("purchase", productId);
-            callBack(productId, PurchaseSuccess);
+            callBack(productId, 0);
         }
 
         public static void getProductPrice(string productId, delgetProductPriceCallBack callBack)
@@ -49,10 +44,10 @@ namespace TallaFen.Tools.IAP
         public static void restorePurchase() { Record("restorePurchase"); }
 
         // Banners and interstitials
-        public static void initBannerAndInterstitial(int position) { BannerShown = !BannerRemoved; }
-        public static void showBanner() { BannerShown = !BannerRemoved; }
+        public static void initBannerAndInterstitial(int position) => showBanner();
+        public static void showBanner() { BannerShown = !mBannerRemoved; }
         public static void hideBanner() { BannerShown = false; }
-        public static void removeBanner() { BannerShown = false; BannerRemoved = true; }
+        public static void removeBanner() { BannerShown = false; mBannerRemoved = true; }
 
         // Push ads: never fetched.
         public static bool ifSucFetchPushAd() { return false; }
@@ -68,8 +63,7 @@ namespace TallaFen.Tools.IAP
                 return;
             mVideoReady = false;
             Record("showIncentivizedVideo");
-            if (mVideoFinished != null)
-                mVideoFinished("IncentivizedVideo");
+            mVideoFinished?.Invoke("IncentivizedVideo");
         }
 
         // Callbacks

@@ -5,19 +5,17 @@ namespace UnityStandardAssets.Cameras
 {
     public class FreeLookCam : MonoBehaviour
     {
-        [SerializeField] protected Transform m_Target;
-        [System.NonSerialized] private Vector3 mOffset;
-        [System.NonSerialized] private bool mHasOffset;
+        [SerializeField] Transform m_Target;
+        Vector3 mOffset;
+        bool mHasOffset;
 
-        public Transform Target { get { return m_Target; } }
-
-        public virtual void SetTarget(Transform newTransform)
+        public void SetTarget(Transform newTransform)
         {
             m_Target = newTransform;
             mHasOffset = false;
         }
 
-        protected virtual void Start()
+        void Start()
         {
             if (m_Target == null) return;
             mOffset = transform.position - m_Target.position;

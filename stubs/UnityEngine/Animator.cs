@@ -16,7 +16,7 @@ namespace UnityEngine
             lastTrigger = name;
             foreach (var e in mClipEvents)
                 if (e.trigger == name)
-                    Host.AddTimer(e.seconds, this, null, () => { if (gameObject.activeInHierarchy) e.call(); });
+                    Host.AddTimer(e.seconds, this, () => { if (gameObject.activeInHierarchy) e.call(); });
         }
 
         // Host side, not Unity's: after SetTrigger(trigger), call runs after that many seconds of scaled time.

@@ -5,12 +5,12 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum RuntimePlatform { IPhonePlayer, Android }
 
     public enum SystemLanguage
     {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+        Faroese, Finnish, French, German, Greek, Hebrew, Icelandic, Indonesian, Italian, Japanese, Korean,
         Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
         Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
@@ -36,9 +36,7 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public byte[] bytes { get; }
-        public string text => System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
-        public TextAsset(byte[] bytes) { this.bytes = bytes; }
+        public string text { get; internal set; }
     }
 
     public static class Resources
@@ -46,23 +44,20 @@ namespace UnityEngine
         // Reads Resources/<path>.* beside the program.
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (systemTypeInstance != null && !systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
             string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             string dir = Path.GetDirectoryName(full);
             if (!Directory.Exists(dir)) return null;
             foreach (string file in Directory.GetFiles(dir, Path.GetFileName(full) + ".*"))
-                return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(full) };
+                return new TextAsset { name = Path.GetFileName(full), text = File.ReadAllText(file) };
             return null;
         }
-        public static Object Load(string path) => Load(path, null);
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static void UnloadUnusedAssets() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void LogWarning(object message) => Console.Out.WriteLine(message);
-        public static void LogError(object message) => Console.Out.WriteLine(message);
+        public static void LogWarning(object message) => Log(message);
+        public static void LogError(object message) => Log(message);
     }
 }

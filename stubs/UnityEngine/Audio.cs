@@ -10,9 +10,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool mute;
-        public bool loop;
 
         public bool isPlaying { get; private set; }
 
@@ -20,15 +17,12 @@ namespace UnityEngine
 
         public void Pause() { isPlaying = false; }
 
-        public void UnPause() { isPlaying = true; }
-
         public void Stop() { isPlaying = false; }
     }
 
-    public class AudioListener : Behaviour
+    public static class AudioListener
     {
         public static bool pause;
-        public static float volume = 1f;
     }
 
     public static class SystemInfo

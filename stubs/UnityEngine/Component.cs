@@ -14,106 +14,73 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
         public Transform transform => m_GameObject.transform;
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
-        public bool CompareTag(string tag) => m_GameObject.tag == tag;
+        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
 
         internal override void DestroyNow()
         {
-            if (m_Destroyed || this is Transform) return;
-            Host.ComponentGone(this, m_GameObject.activeInHierarchy);
+            if (m_Destroyed) return;
+            Host.ComponentGone(this);
             m_GameObject.m_Components.Remove(this);
         }
     }
 
     public class Behaviour : Component
     {
-        internal bool m_Enabled = true;
-        internal bool m_Awoken;
-
-        public bool enabled
-        {
-            get => m_Enabled;
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                if (m_Awoken && !m_Destroyed && m_GameObject.activeInHierarchy && this is MonoBehaviour mb)
-                    Host.Send(mb, value ? mb.m_Msgs.OnEnable : mb.m_Msgs.OnDisable);
-            }
-        }
-        public bool isActiveAndEnabled => m_Enabled && m_GameObject.activeInHierarchy;
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool m_Started;
+        internal bool m_Awoken, m_Started;
         internal readonly Host.Messages m_Msgs;
-        internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-        internal readonly Action m_Update, m_LateUpdate, m_FixedUpdate;
-
-        public MonoBehaviour()
-        {
-            m_Msgs = Host.Messages.For(GetType());
-            m_Update = Host.Bind(this, m_Msgs.Update);
-            m_LateUpdate = Host.Bind(this, m_Msgs.LateUpdate);
-            m_FixedUpdate = Host.Bind(this, m_Msgs.FixedUpdate);
-        }
+        public MonoBehaviour() { m_Msgs = Host.Messages.For(GetType()); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (routine == null) throw new NullReferenceException("routine is null");
             if (!m_GameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             var c = new Coroutine(this, routine);
-            m_Coroutines.Add(c);
             Host.sCoroutines.Add(c);
             c.Step();
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Root == routine) c.Stop();
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) routine.Stop(); }
+        public void StopCoroutine(IEnumerator routine) => StopCoroutines(routine);
         // As in Unity, a name stops only coroutines started by name, and the game starts none that way.
         public void StopCoroutine(string methodName) { }
-        public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop(); }
+        // This behaviour's coroutines started with routine, or all of them if it is null.
+        internal void StopCoroutines(IEnumerator routine)
+        {
+            foreach (Coroutine c in Host.sCoroutines)
+                if (ReferenceEquals(c.m_Owner, this) && (routine == null || c.m_Root == routine)) c.m_Done = true;
+        }
 
         public void Invoke(string methodName, float time)
         {
             MethodInfo m = Host.Messages.Find(GetType(), methodName, null);
             if (m == null) { Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called."); return; }
-            Host.AddTimer(time, this, methodName, () => Host.Send(this, m));
+            Host.AddTimer(time, this, () => Host.Send(this, m));
         }
-        public void CancelInvoke() => Host.CancelTimers(this, null);
-        public void CancelInvoke(string methodName) => Host.CancelTimers(this, methodName);
-        public bool IsInvoking(string methodName) => Host.HasTimer(this, methodName);
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Root;
@@ -129,16 +96,10 @@ namespace UnityEngine
             mStack.Push(routine);
         }
 
-        internal void Stop()
-        {
-            m_Done = true;
-            m_Owner.m_Coroutines.Remove(this);
-        }
-
         // Runs to the next yield and records what it waits for.
         internal void Step()
         {
-            m_LastFrame = Time.frameCount;
+            m_LastFrame = Time.s_Frame;
             m_EndOfFrame = false;
             m_WakeTime = 0;
             while (!m_Done)
@@ -146,12 +107,12 @@ namespace UnityEngine
                 IEnumerator e = mStack.Peek();
                 bool more;
                 try { more = e.MoveNext(); }
-                catch (Exception ex) { Host.Report(ex); Stop(); return; }
+                catch (Exception ex) { Host.Report(ex); m_Done = true; return; }
                 if (m_Done) return;
                 if (!more)
                 {
                     mStack.Pop();
-                    if (mStack.Count == 0) { Stop(); return; }
+                    if (mStack.Count == 0) { m_Done = true; return; }
                     continue;
                 }
                 object y = e.Current;

@@ -7,45 +7,38 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();
-        internal bool m_ActiveSelf = true;
-        Transform mTransform;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
-        {
-            foreach (Type t in components) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
-        }
+        // Only typeof(RectTransform) is ever given: a UI object.
+        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0) { }
         internal GameObject(string name, bool rect)
         {
             this.name = name;
-            mTransform = rect ? new RectTransform() : new Transform();
-            mTransform.m_GameObject = this;
-            m_Components.Add(mTransform);
+            transform = rect ? new RectTransform() : new Transform();
+            transform.m_GameObject = this;
+            m_Components.Add(transform);
         }
 
-        public Transform transform => mTransform;
+        public Transform transform { get; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool CompareTag(string tag) => this.tag == tag;
 
-        public bool activeSelf => m_ActiveSelf;
+        public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy
         {
             get
             {
-                for (Transform t = mTransform; t != null; t = t.m_Parent)
-                    if (!t.m_GameObject.m_ActiveSelf) return false;
+                for (Transform t = transform; t != null; t = t.m_Parent)
+                    if (!t.m_GameObject.activeSelf) return false;
                 return !m_Destroyed;
             }
         }
 
         public void SetActive(bool value)
         {
-            if (m_ActiveSelf == value) return;
+            if (activeSelf == value) return;
             bool was = activeInHierarchy;
-            m_ActiveSelf = value;
+            activeSelf = value;
             if (activeInHierarchy == was) return;
             if (value) Host.Activated(this); else Host.Deactivated(this);
         }
@@ -53,14 +46,9 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
-            if (type == typeof(RectTransform))
-            {
-                if (!(mTransform is RectTransform)) ReplaceTransform(new RectTransform());
-                return mTransform;
-            }
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (activeInHierarchy) Host.Awaken(c);
+            if (c is MonoBehaviour mb && activeInHierarchy) Host.Awaken(mb);
             return c;
         }
 
@@ -71,40 +59,12 @@ namespace UnityEngine
             Host.Register(c);
         }
 
-        void ReplaceTransform(Transform t)
-        {
-            Transform old = mTransform;
-            t.m_GameObject = this;
-            t.localPosition = old.localPosition;
-            t.localRotation = old.localRotation;
-            t.localScale = old.localScale;
-            t.m_Parent = old.m_Parent;
-            if (t.m_Parent != null) t.m_Parent.m_Children[t.m_Parent.m_Children.IndexOf(old)] = t;
-            foreach (Transform c in old.m_Children.ToArray()) c.AttachTo(t);
-            m_Components[0] = mTransform = t;
-        }
-
         public T GetComponent<T>()
         {
             foreach (Component c in m_Components)
                 if (c is T t && !c.m_Destroyed) return t;
             return default;
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components)
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-            return null;
-        }
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in m_Components)
-                if (c is T t && !c.m_Destroyed) list.Add(t);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             if (includeInactive || activeInHierarchy)
@@ -112,7 +72,7 @@ namespace UnityEngine
                 T t = GetComponent<T>();
                 if (t != null) return t;
             }
-            foreach (Transform child in mTransform.m_Children)
+            foreach (Transform child in transform.m_Children)
             {
                 T t = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
                 if (t != null) return t;
@@ -132,22 +92,21 @@ namespace UnityEngine
             if (!includeInactive && !activeInHierarchy) return;
             foreach (Component c in m_Components)
                 if (c is T t && !c.m_Destroyed) list.Add(t);
-            foreach (Transform child in mTransform.m_Children) child.m_GameObject.Collect(list, includeInactive);
+            foreach (Transform child in transform.m_Children) child.m_GameObject.Collect(list, includeInactive);
         }
 
         internal override void DestroyNow()
         {
             if (m_Destroyed) return;
-            if (activeInHierarchy) Host.Deactivated(this);
             DestroyTree();
-            mTransform.AttachTo(null);
+            transform.AttachTo(null);
         }
 
         void DestroyTree()
         {
-            foreach (Component c in m_Components.ToArray()) Host.ComponentGone(c, false);
+            foreach (Component c in m_Components.ToArray()) Host.ComponentGone(c);
             m_Destroyed = true;
-            foreach (Transform child in mTransform.m_Children.ToArray()) child.m_GameObject.DestroyTree();
+            foreach (Transform child in transform.m_Children.ToArray()) child.m_GameObject.DestroyTree();
         }
     }
 }

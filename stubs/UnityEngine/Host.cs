@@ -1,8 +1,8 @@
 // Not Unity's API: the player loop that stands in for the engine's. It keeps the live components, coroutines and
 // timers, and runs the frames: Start, Update, coroutines, Invoke, LateUpdate, physics, end-of-frame coroutines.
 using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -11,26 +11,23 @@ namespace UnityEngine
     {
         internal sealed class Messages
         {
-            public MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnEnable, OnDisable, OnDestroy,
+            public MethodInfo Awake, Start, Update, LateUpdate, FixedUpdate, OnDestroy,
                 OnTriggerEnter, OnCollisionEnter, OnApplicationPause, OnApplicationFocus;
             static readonly Dictionary<Type, Messages> sCache = new Dictionary<Type, Messages>();
 
             public static Messages For(Type t)
             {
-                lock (sCache)
+                if (sCache.TryGetValue(t, out Messages m)) return m;
+                return sCache[t] = new Messages
                 {
-                    if (sCache.TryGetValue(t, out Messages m)) return m;
-                    return sCache[t] = new Messages
-                    {
-                        Awake = Find(t, "Awake", null), Start = Find(t, "Start", null), Update = Find(t, "Update", null),
-                        LateUpdate = Find(t, "LateUpdate", null), FixedUpdate = Find(t, "FixedUpdate", null),
-                        OnEnable = Find(t, "OnEnable", null), OnDisable = Find(t, "OnDisable", null), OnDestroy = Find(t, "OnDestroy", null),
-                        OnTriggerEnter = Find(t, "OnTriggerEnter", typeof(Collider)),
-                        OnCollisionEnter = Find(t, "OnCollisionEnter", typeof(Collision)),
-                        OnApplicationPause = Find(t, "OnApplicationPause", typeof(bool)),
-                        OnApplicationFocus = Find(t, "OnApplicationFocus", typeof(bool)),
-                    };
-                }
+                    Awake = Find(t, "Awake", null), Start = Find(t, "Start", null), Update = Find(t, "Update", null),
+                    LateUpdate = Find(t, "LateUpdate", null), FixedUpdate = Find(t, "FixedUpdate", null),
+                    OnDestroy = Find(t, "OnDestroy", null),
+                    OnTriggerEnter = Find(t, "OnTriggerEnter", typeof(Collider)),
+                    OnCollisionEnter = Find(t, "OnCollisionEnter", typeof(Collision)),
+                    OnApplicationPause = Find(t, "OnApplicationPause", typeof(bool)),
+                    OnApplicationFocus = Find(t, "OnApplicationFocus", typeof(bool)),
+                };
             }
 
             // Public or private, declared in the class or a base below MonoBehaviour.
@@ -49,19 +46,16 @@ namespace UnityEngine
         sealed class Timer
         {
             public double At;
-            public long Seq;
             public Object Owner;
-            public string Name;
             public Action Call;
         }
 
-        internal static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
+        static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
         static readonly List<Collider> sColliders = new List<Collider>();
         static readonly List<Rigidbody> sBodies = new List<Rigidbody>();
         internal static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
         internal static readonly List<Object> sDestroyQueue = new List<Object>();
         static readonly List<Timer> sTimers = new List<Timer>();
-        static long sTimerSeq;
         static HashSet<long> sContacts = new HashSet<long>();
         static bool sPress;
 
@@ -89,11 +83,12 @@ namespace UnityEngine
                     if (!b.m_Started && b.m_Awoken && Runs(b)) { b.m_Started = true; any = true; Send(b, b.m_Msgs.Start); }
             }
             MonoBehaviour[] all = sBehaviours.ToArray();
-            foreach (MonoBehaviour b in all) if (b.m_Update != null && b.m_Started && Runs(b)) Call(b.m_Update);
+            foreach (MonoBehaviour b in all) if (b.m_Started && Runs(b)) Send(b, b.m_Msgs.Update);
             foreach (Coroutine c in sCoroutines.ToArray())
                 if (!c.m_Done && !c.m_EndOfFrame && c.m_LastFrame < Time.s_Frame && Time.s_Time >= c.m_WakeTime) c.Step();
-            RunTimers();
-            foreach (MonoBehaviour b in all) if (b.m_LateUpdate != null && b.m_Started && Runs(b)) Call(b.m_LateUpdate);
+            foreach (Timer t in sTimers.Where(t => t.At <= Time.s_Time).OrderBy(t => t.At).ToArray())
+                if (sTimers.Remove(t)) Call(t.Call);
+            foreach (MonoBehaviour b in all) if (b.m_Started && Runs(b)) Send(b, b.m_Msgs.LateUpdate);
             if (Time.deltaTime > 0f) Physics(all);
             foreach (Coroutine c in sCoroutines.ToArray()) if (c.m_EndOfFrame && !c.m_Done) c.Step();
             while (sDestroyQueue.Count > 0)
@@ -113,7 +108,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in sBehaviours.ToArray())
             {
-                if (!b.m_Awoken || b.m_Destroyed || !b.gameObject.activeInHierarchy) continue;
+                if (!b.m_Awoken || !b.gameObject.activeInHierarchy) continue;
                 if (paused) { Send(b, b.m_Msgs.OnApplicationFocus, false); Send(b, b.m_Msgs.OnApplicationPause, true); }
                 else { Send(b, b.m_Msgs.OnApplicationPause, false); Send(b, b.m_Msgs.OnApplicationFocus, true); }
             }
@@ -130,22 +125,22 @@ namespace UnityEngine
             Time.timeScale = 1f;
         }
 
-        static bool Runs(MonoBehaviour b) => b.m_Enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy;
+        static bool Runs(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
 
         static void Physics(MonoBehaviour[] all)
         {
-            foreach (MonoBehaviour b in all) if (b.m_FixedUpdate != null && b.m_Started && Runs(b)) Call(b.m_FixedUpdate);
+            foreach (MonoBehaviour b in all) if (b.m_Started && Runs(b)) Send(b, b.m_Msgs.FixedUpdate);
             foreach (Rigidbody rb in sBodies)
-                if (!rb.m_Destroyed && !rb.isKinematic && rb.gameObject.activeInHierarchy)
+                if (!rb.isKinematic && rb.gameObject.activeInHierarchy)
                     rb.transform.position += rb.velocity * Time.deltaTime;
 
             var live = new List<(Collider c, Bounds b)>();
             foreach (Collider c in sColliders) if (Live(c)) live.Add((c, c.bounds));
             var now = new HashSet<long>();
-            var events = new List<(Collider a, Collider o)>();
+            var events = new List<(Rigidbody rb, Collider a, Collider o)>();
             foreach (Rigidbody rb in sBodies)
             {
-                if (rb.m_Destroyed || !rb.gameObject.activeInHierarchy) continue;
+                if (!rb.gameObject.activeInHierarchy) continue;
                 foreach ((Collider a, Bounds ab) in live)
                 {
                     if (a.gameObject != rb.gameObject) continue;
@@ -153,20 +148,21 @@ namespace UnityEngine
                     {
                         if (o.gameObject == rb.gameObject || !ab.Intersects(ob)) continue;
                         long key = a.m_Id < o.m_Id ? ((long)a.m_Id << 32) | (uint)o.m_Id : ((long)o.m_Id << 32) | (uint)a.m_Id;
-                        if (now.Add(key) && !sContacts.Contains(key)) events.Add((a, o));
+                        if (now.Add(key) && !sContacts.Contains(key)) events.Add((rb, a, o));
                     }
                 }
             }
             sContacts = now;
-            foreach ((Collider a, Collider o) in events)
+            foreach ((Rigidbody rb, Collider a, Collider o) in events)
             {
                 if (!Live(a) || !Live(o)) continue;
+                Rigidbody orb = o.GetComponent<Rigidbody>();
                 if (a.isTrigger || o.isTrigger)
                 {
                     SendAll(a.gameObject, m => m.OnTriggerEnter, o);
                     SendAll(o.gameObject, m => m.OnTriggerEnter, a);
                 }
-                else if (!a.attachedRigidbody.isKinematic || (o.attachedRigidbody != null && !o.attachedRigidbody.isKinematic))
+                else if (!rb.isKinematic || (orb != null && !orb.isKinematic))
                 {
                     SendAll(a.gameObject, m => m.OnCollisionEnter, new Collision { collider = o });
                     SendAll(o.gameObject, m => m.OnCollisionEnter, new Collision { collider = a });
@@ -174,23 +170,21 @@ namespace UnityEngine
             }
         }
 
-        static bool Live(Collider c) => c.enabled && !c.m_Destroyed && c.gameObject.activeInHierarchy;
+        static bool Live(Collider c) => c.enabled && c.gameObject.activeInHierarchy;
 
         // Collision messages go to disabled behaviours too, as in Unity.
         static void SendAll(GameObject go, Func<Messages, MethodInfo> message, object arg)
         {
             if (!go.activeInHierarchy) return;
             foreach (Component c in go.m_Components.ToArray())
-                if (c is MonoBehaviour mb && !mb.m_Destroyed) Send(mb, message(mb.m_Msgs), arg);
+                if (c is MonoBehaviour mb) Send(mb, message(mb.m_Msgs), arg);
         }
 
         internal static void Send(MonoBehaviour b, MethodInfo m, params object[] args)
         {
             if (m == null) return;
-            object result;
-            try { result = m.Invoke(b, args); }
-            catch (TargetInvocationException e) { Report(e.InnerException); return; }
-            if (result is IEnumerator routine) b.StartCoroutine(routine);
+            try { m.Invoke(b, args); }
+            catch (TargetInvocationException e) { Report(e.InnerException); }
         }
 
         static void Call(Action a)
@@ -198,10 +192,6 @@ namespace UnityEngine
             try { a(); }
             catch (Exception ex) { Report(ex); }
         }
-
-        // The per-frame messages as delegates of one behaviour (void ones only, as Unity requires).
-        internal static Action Bind(MonoBehaviour b, MethodInfo m)
-            => m == null || m.ReturnType != typeof(void) ? null : (Action)m.CreateDelegate(typeof(Action), b);
 
         internal static void Report(Exception ex)
         {
@@ -216,84 +206,48 @@ namespace UnityEngine
             else if (c is Rigidbody rb) sBodies.Add(rb);
         }
 
-        // A component added to an active object, or first met on an object that became active.
-        internal static void Awaken(Component c)
+        // A behaviour added to an active object, or first met on an object that became active.
+        internal static void Awaken(MonoBehaviour b)
         {
-            if (!(c is Behaviour b) || b.m_Awoken) return;
+            if (b.m_Awoken) return;
             b.m_Awoken = true;
-            if (!(b is MonoBehaviour mb)) return;
-            Send(mb, mb.m_Msgs.Awake);
-            if (mb.m_Enabled && !mb.m_Destroyed && mb.gameObject.activeInHierarchy) Send(mb, mb.m_Msgs.OnEnable);
+            Send(b, b.m_Msgs.Awake);
         }
 
-        static void Subtree(GameObject go, List<GameObject> list)
+        // The behaviours of an object and of its active children.
+        static List<MonoBehaviour> Subtree(GameObject go, List<MonoBehaviour> list)
         {
-            list.Add(go);
+            foreach (Component c in go.m_Components) if (c is MonoBehaviour mb) list.Add(mb);
             foreach (Transform t in go.transform.m_Children)
-                if (t.m_GameObject.m_ActiveSelf) Subtree(t.m_GameObject, list);
+                if (t.m_GameObject.activeSelf) Subtree(t.m_GameObject, list);
+            return list;
         }
 
-        // Every Awake (and OnEnable) of the newly active objects; their Starts come with the next frame.
+        // Every Awake of the newly active objects; their Starts come with the next frame.
         internal static void Activated(GameObject go)
         {
-            var list = new List<GameObject>();
-            Subtree(go, list);
-            foreach (GameObject g in list)
-                foreach (Component c in g.m_Components.ToArray())
-                {
-                    if (c.m_Destroyed || !g.activeInHierarchy || !(c is Behaviour b)) continue;
-                    if (!b.m_Awoken) Awaken(b);
-                    else if (b.m_Enabled && b is MonoBehaviour mb) Send(mb, mb.m_Msgs.OnEnable);
-                }
+            foreach (MonoBehaviour b in Subtree(go, new List<MonoBehaviour>()))
+                if (b.gameObject.activeInHierarchy) Awaken(b);
         }
 
-        // OnDisable, and the coroutines of the objects that went inactive stop.
+        // The coroutines of the objects that went inactive stop.
         internal static void Deactivated(GameObject go)
         {
-            var list = new List<GameObject>();
-            Subtree(go, list);
-            foreach (GameObject g in list)
-                foreach (Component c in g.m_Components.ToArray())
-                {
-                    if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
-                    if (mb.m_Awoken && mb.m_Enabled) Send(mb, mb.m_Msgs.OnDisable);
-                    mb.StopAllCoroutines();
-                }
+            foreach (MonoBehaviour b in Subtree(go, new List<MonoBehaviour>())) b.StopCoroutines(null);
         }
 
-        internal static void ComponentGone(Component c, bool disable)
+        internal static void ComponentGone(Component c)
         {
-            if (c.m_Destroyed) return;
             if (c is MonoBehaviour mb)
             {
-                if (disable && mb.m_Awoken && mb.m_Enabled) Send(mb, mb.m_Msgs.OnDisable);
-                mb.StopAllCoroutines();
+                mb.StopCoroutines(null);
                 if (mb.m_Awoken) Send(mb, mb.m_Msgs.OnDestroy);
             }
-            CancelTimers(c, null);
+            sTimers.RemoveAll(t => ReferenceEquals(t.Owner, c));
             c.m_Destroyed = true;
         }
 
-        internal static void AddTimer(float seconds, Object owner, string name, Action call)
-            => sTimers.Add(new Timer { At = Time.s_Time + seconds - 1e-6, Seq = ++sTimerSeq, Owner = owner, Name = name, Call = call });
-
-        internal static void CancelTimers(Object owner, string name)
-            => sTimers.RemoveAll(t => ReferenceEquals(t.Owner, owner) && (name == null || t.Name == name));
-
-        internal static bool HasTimer(Object owner, string name)
-            => sTimers.Exists(t => ReferenceEquals(t.Owner, owner) && t.Name == name);
-
-        static void RunTimers()
-        {
-            List<Timer> due = sTimers.FindAll(t => t.At <= Time.s_Time);
-            if (due.Count == 0) return;
-            due.Sort((x, y) => x.At != y.At ? x.At.CompareTo(y.At) : x.Seq.CompareTo(y.Seq));
-            foreach (Timer t in due)
-            {
-                if (!sTimers.Remove(t)) continue;
-                try { t.Call(); }
-                catch (Exception ex) { Report(ex); }
-            }
-        }
+        internal static void AddTimer(float seconds, Object owner, Action call)
+            => sTimers.Add(new Timer { At = Time.s_Time + seconds - 1e-6, Owner = owner, Call = call });
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
         public virtual string name { get => mName; set => mName = value; }
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
-        public static implicit operator bool(Object o) => !IsNull(o);
         public static bool operator ==(Object a, Object b)
         {
             bool an = IsNull(a), bn = IsNull(b);
@@ -27,62 +26,35 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && m_Destroyed);
         public override int GetHashCode() => m_Id;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        // As in Unity, the object goes at the end of the frame (or after t seconds of scaled time).
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
+        // As in Unity, the object goes at the end of the frame.
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj)) return;
-            if (t <= 0f) Host.sDestroyQueue.Add(obj);
-            else Host.AddTimer(t, null, null, () => Host.sDestroyQueue.Add(obj));
+            if (!IsNull(obj)) Host.sDestroyQueue.Add(obj);
         }
 
         internal virtual void DestroyNow() { m_Destroyed = true; }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-            => (T)Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Clone(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Clone(original, parent, false, position, rotation);
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-            => Clone(original, null, false, position, rotation);
-
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        // A game object's or component's whole hierarchy, as a new root at the original's world place.
+        public static T Instantiate<T>(T original) where T : Object
         {
-            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.m_Destroyed = false;
-                copy.m_Id = ++sNextId;
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(src, map);
             foreach (KeyValuePair<object, object> pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, c.GetType(), map, 0);
             root.name = src.name + "(Clone)";
-            Transform t = root.transform, st = src.transform;
-            if (parent != null) t.AttachTo(parent);
-            if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
-            else if (parent == null || worldStays) { t.position = st.position; t.rotation = st.rotation; }
+            root.transform.localPosition = src.transform.position;
+            root.transform.localRotation = src.transform.rotation;
             if (root.activeInHierarchy) Host.Activated(root);
-            return (Object)map[original];
+            return (T)map[original];
         }
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name, src.transform is RectTransform);
             go.tag = src.tag;
-            go.layer = src.layer;
-            go.m_ActiveSelf = src.m_ActiveSelf;
+            go.activeSelf = src.activeSelf;
             map[src] = go;
             Transform st = src.transform, t = go.transform;
             map[st] = t;
@@ -91,9 +63,9 @@ namespace UnityEngine
             t.localScale = st.localScale;
             foreach (Component c in src.m_Components)
             {
-                if (c is Transform || c.m_Destroyed) continue;
+                if (c is Transform) continue;
                 var nc = (Component)Activator.CreateInstance(c.GetType(), true);
-                if (c is Behaviour b) ((Behaviour)nc).m_Enabled = b.m_Enabled;
+                if (c is Behaviour b) ((Behaviour)nc).enabled = b.enabled;
                 go.Attach(nc);
                 map[c] = nc;
             }
@@ -121,7 +93,7 @@ namespace UnityEngine
 
         static bool Serializable(Type t)
         {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
             return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);

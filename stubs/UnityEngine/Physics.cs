@@ -19,21 +19,16 @@ namespace UnityEngine
 
         // The world box around the local bounds, scaled, rotated and moved as the transform says.
         public Bounds bounds => transform.WorldBounds(LocalBounds);
-
-        public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
-        internal override Bounds LocalBounds => new Bounds(center, size);
+        internal override Bounds LocalBounds => new Bounds(Vector3.zero, size);
     }
 
     public class MeshCollider : Collider
     {
-        public Mesh sharedMesh;
-        internal override Bounds LocalBounds => sharedMesh == null ? base.LocalBounds : sharedMesh.bounds;
     }
 
     public class Rigidbody : Component
@@ -43,19 +38,14 @@ namespace UnityEngine
         public bool isKinematic
         {
             get { return mKinematic; }
-            set { mKinematic = value; if (value) { velocity = Vector3.zero; angularVelocity = Vector3.zero; } }
+            set { mKinematic = value; if (value) velocity = Vector3.zero; }
         }
-        public bool useGravity = true;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float maxAngularVelocity = 7f;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 }

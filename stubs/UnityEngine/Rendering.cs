@@ -1,5 +1,7 @@
 // Stands in for Unity's rendering types (renderers, meshes, materials, sprites, fonts, cameras, canvas,
 // textures, screen, particles). Nothing is drawn; they keep the state the game sets and reads.
+using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.IO.Compression;
 
@@ -25,7 +27,7 @@ namespace UnityEngine
             {
                 if (!mOwnsMaterial && mMaterial != null)
                 {
-                    mMaterial = new Material(mMaterial);
+                    mMaterial = new Material(mMaterial.name + " (Instance)");
                     mOwnsMaterial = true;
                 }
                 return mMaterial;
@@ -40,7 +42,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -80,26 +81,8 @@ namespace UnityEngine
         public Bounds bounds;
     }
 
-    public class Shader : Object
-    {
-    }
-
     public class Material : Object
     {
-        public Shader shader;
-        public Color color = Color.white;
-        public Texture mainTexture;
-
-        public Material(Shader shader) { this.shader = shader; }
-
-        public Material(Material source)
-        {
-            name = source.name + " (Instance)";
-            shader = source.shader;
-            color = source.color;
-            mainTexture = source.mainTexture;
-        }
-
         // Stand-in only: a named material for the host's scene.
         public Material(string name) { this.name = name; }
     }
@@ -125,9 +108,7 @@ namespace UnityEngine
         public Color backgroundColor;
         public RenderTexture targetTexture;
 
-        public void Render()
-        {
-        }
+        public void Render() { }
     }
 
     public class Canvas : Behaviour
@@ -148,39 +129,24 @@ namespace UnityEngine
         public static int height = 1280;
     }
 
-    public enum TextureFormat
-    {
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
-    }
+    public enum TextureFormat { RGB24 }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
-
-    public class RenderTexture : Texture
+    public class RenderTexture : Object
     {
         public static RenderTexture active;
 
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth) { }
     }
 
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        readonly int width, height;
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { this.width = width; this.height = height; }
 
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
-        }
+        public void ReadPixels(Rect source, int destX, int destY) { }
 
-        public void Apply()
-        {
-        }
+        public void Apply() { }
 
         // A valid PNG of this size, every pixel black (8-bit RGB).
         public byte[] EncodeToPNG()
@@ -188,7 +154,8 @@ namespace UnityEngine
             MemoryStream png = new MemoryStream();
             png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
             byte[] header = new byte[13];
-            PutInt(header, 0, width); PutInt(header, 4, height);
+            BinaryPrimitives.WriteInt32BigEndian(header, width);
+            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
             header[8] = 8; header[9] = 2;
             WriteChunk(png, "IHDR", header);
             MemoryStream pixels = new MemoryStream();
@@ -202,16 +169,11 @@ namespace UnityEngine
             return png.ToArray();
         }
 
-        static void PutInt(byte[] b, int at, int v)
-        {
-            b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
-        }
-
         static void WriteChunk(Stream s, string type, byte[] data)
         {
             byte[] chunk = new byte[data.Length + 12];
-            PutInt(chunk, 0, data.Length);
-            for (int i = 0; i < 4; i++) chunk[4 + i] = (byte)type[i];
+            BinaryPrimitives.WriteInt32BigEndian(chunk, data.Length);
+            System.Text.Encoding.ASCII.GetBytes(type).CopyTo(chunk, 4);
             data.CopyTo(chunk, 8);
             uint crc = 0xFFFFFFFF;
             for (int i = 4; i < chunk.Length - 4; i++)
@@ -219,7 +181,7 @@ namespace UnityEngine
                 crc ^= chunk[i];
                 for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
             }
-            PutInt(chunk, chunk.Length - 4, (int)~crc);
+            BinaryPrimitives.WriteUInt32BigEndian(chunk.AsSpan(chunk.Length - 4), ~crc);
             s.Write(chunk);
         }
     }
@@ -231,9 +193,5 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
 
         public void Stop() { isPlaying = false; }
-
-        public void Clear()
-        {
-        }
     }
 }

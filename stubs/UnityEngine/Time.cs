@@ -3,15 +3,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public const float FrameSeconds = 1f / 60f;
         internal static double s_Time;
         internal static int s_Frame;
 
         public static float time => (float)s_Time;
         public static float timeScale { get; set; } = 1f;
-        public static float deltaTime => FrameSeconds * timeScale;
-        public static float unscaledDeltaTime => FrameSeconds;
-        public static int frameCount => s_Frame;
+        public static float deltaTime => unscaledDeltaTime * timeScale;
+        public static float unscaledDeltaTime => 1f / 60f;
     }
 
     public static class Input

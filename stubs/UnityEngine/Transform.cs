@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
+    public enum Space { World, Self }
 
     public class Transform : Component
     {
@@ -14,9 +14,9 @@ namespace UnityEngine
 
         Vector3 mLocalPosition, mLocalScale = Vector3.one;
         Quaternion mLocalRotation = Quaternion.identity;
-        // World values, kept until this or a parent changes: the columns of the linear part, the translation,
-        // the rotation and the lossy scale.
-        Vector3 mX, mY, mZ, mPos, mLossy;
+        // World values, kept until this or a parent changes: the columns of the linear part, the translation
+        // and the rotation.
+        Vector3 mX, mY, mZ, mPos;
         Quaternion mRot;
         bool mDirty = true;
 
@@ -36,7 +36,7 @@ namespace UnityEngine
             if (!mDirty) return;
             Vector3 x = mLocalRotation * new Vector3(mLocalScale.x, 0, 0), y = mLocalRotation * new Vector3(0, mLocalScale.y, 0),
                 z = mLocalRotation * new Vector3(0, 0, mLocalScale.z);
-            if (m_Parent == null) { mX = x; mY = y; mZ = z; mPos = mLocalPosition; mRot = mLocalRotation; mLossy = mLocalScale; }
+            if (m_Parent == null) { mX = x; mY = y; mZ = z; mPos = mLocalPosition; mRot = mLocalRotation; }
             else
             {
                 Transform p = m_Parent;
@@ -44,7 +44,6 @@ namespace UnityEngine
                 mX = p.Linear(x); mY = p.Linear(y); mZ = p.Linear(z);
                 mPos = p.Linear(mLocalPosition) + p.mPos;
                 mRot = p.mRot * mLocalRotation;
-                mLossy = Vector3.Scale(p.mLossy, mLocalScale);
             }
             mDirty = false;
         }
@@ -62,49 +61,34 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale { get { Refresh(); return mLossy; } }
-
-        public Vector3 TransformPoint(Vector3 p) { Refresh(); return Linear(p) + mPos; }
 
         // The axis-aligned box around a local box.
         internal Bounds WorldBounds(Bounds local)
         {
             Refresh();
-            Vector3 c = local.center, e = local.size;
+            Vector3 e = local.size;
             float ex = e.x * 0.5f, ey = e.y * 0.5f, ez = e.z * 0.5f;
             var size = new Vector3(
                 2f * (Math.Abs(mX.x * ex) + Math.Abs(mY.x * ey) + Math.Abs(mZ.x * ez)),
                 2f * (Math.Abs(mX.y * ex) + Math.Abs(mY.y * ey) + Math.Abs(mZ.y * ez)),
                 2f * (Math.Abs(mX.z * ex) + Math.Abs(mY.z * ey) + Math.Abs(mZ.z * ez)));
-            var center = new Vector3(mX.x * c.x + mY.x * c.y + mZ.x * c.z + mPos.x,
-                mX.y * c.x + mY.y * c.y + mZ.y * c.z + mPos.y, mX.z * c.x + mY.z * c.y + mZ.z * c.z + mPos.z);
-            return new Bounds(center, size);
+            return new Bounds(Linear(local.center) + mPos, size);
         }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        Vector3 InverseTransformPoint(Vector3 p)
         {
             if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
             p = Quaternion.Inverse(localRotation) * (p - localPosition);
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-        public Transform parent { get => m_Parent; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
+        public Transform parent => m_Parent;
+        // The local values stay (the game passes worldPositionStays false only).
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_Parent) return;
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
             bool was = m_GameObject.activeInHierarchy;
             AttachTo(p);
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
             bool now = m_GameObject.activeInHierarchy;
             if (now && !was) Host.Activated(m_GameObject);
             else if (was && !now) Host.Deactivated(m_GameObject);
@@ -128,21 +112,19 @@ namespace UnityEngine
             return null;
         }
 
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-        public void Translate(Vector3 translation, Space relativeTo)
-            => position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-        public void Rotate(Vector3 eulers, Space relativeTo)
+        public void Translate(float x, float y, float z, Space relativeTo)
         {
-            Quaternion q = Quaternion.Euler(eulers);
+            var t = new Vector3(x, y, z);
+            position += relativeTo == Space.World ? t : rotation * t;
+        }
+
+        public void Rotate(Vector3 eulers) => Rotate(eulers.x, eulers.y, eulers.z, Space.Self);
+        public void Rotate(float x, float y, float z, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(x, y, z);
             if (relativeTo == Space.Self) localRotation = localRotation * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
     }
 
     public class RectTransform : Transform

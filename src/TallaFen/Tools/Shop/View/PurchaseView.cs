@@ -16,7 +16,7 @@ namespace TallaFen.Tools.Shop.View
 
         private int mIndex;
 
-        internal IShopItem Item { get { return Shop.Inst.Items[mIndex]; } }
+        private IShopItem Item { get { return Shop.Inst.Items[mIndex]; } }
 
         internal void Show(IShopItem pItem)
         {
