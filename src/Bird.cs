@@ -94,6 +94,7 @@ public class Bird : ReturnableObject
 		__HT.Add("speed", m_Speed);
 		__HT.Add("oncomplete", "OnTweenComplete");
 		__HT.Add("oncompletetarget", gameObject);
+		iTween.MoveTo(gameObject, __HT);
 		
 		mAnimator.enabled = true;
 		AudioMgr.Inst.PlaySkyBirdAudio();
@@ -116,6 +117,7 @@ public class Bird : ReturnableObject
 		__HT.Add("speed", m_Speed);
 		__HT.Add("oncomplete", "OnTweenComplete");
 		__HT.Add("oncompletetarget", gameObject);
+		iTween.MoveTo(gameObject, __HT);
 		
 		mAnimator.enabled = true;
 		AudioMgr.Inst.PlayTreeBirdAudio();

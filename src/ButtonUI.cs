@@ -169,6 +169,7 @@ public class ButtonUI : MonoBehaviour
             GameData.Inst.LevelChallengeNum[0] = Random.Range(0, 10);
 			GameData.Inst.LevelChallengeNum[1] = Random.Range(10, 20);
 			GameData.Inst.LevelChallengeNum[2] = Random.Range(20, 30);
+			GameMgr.Inst.timeLast = GameMgr.Inst.timeNow;
 
 
         }

@@ -30,5 +30,6 @@ public class CloudController : MonoBehaviour
         args.Add("islocal", true);
         args.Add("path", path);
         args.Add("speed", m_Speed);
+        iTween.MoveTo(gameObject, args);
     }
 }

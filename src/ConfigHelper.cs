@@ -37,7 +37,7 @@ public static class ConfigHelper
             Add(xmlRoot, "LevelRoundWhether", data.LevelRoundWhether.ToString());
             Add(xmlRoot, "IsRampPathPlayed", data.IsRampPathPlayed.ToString());
             Add(xmlRoot, "IsAudioOn", AudioMgr.Inst.IsAudioOn.ToString());
-            Add(xmlRoot, "ChallengeTime", GameMgr.Inst.timeNow.ToString("o", CultureInfo.InvariantCulture));
+            Add(xmlRoot, "ChallengeTime", GameMgr.Inst.timeLast.ToString("o", CultureInfo.InvariantCulture));
             if (data.Stars != null)
                 Add(xmlRoot, "Stars", FlagsToString(data.Stars));
             if (data.ChallengeStars != null)

@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Counts down whole seconds to 0 and shows the time left as mm:ss in the Text on its object.
+/// The end screen's gift countdown: counts down whole seconds to 0 and shows the time left as mm:ss
+/// in the Text on its object; at 0 the round-end operation becomes the gift.
 /// </summary>
 public class CountDown : MonoBehaviour
 {
@@ -37,5 +38,6 @@ public class CountDown : MonoBehaviour
             pSeconds--;
         }
         mCountDown = null;
+        RoundMgr.Inst.OperationType = RoundEndOperationType.GiftCoin;
     }
 }

@@ -72,7 +72,8 @@ public partial class EdgeSpawner : MonoBehaviour
 	/// </summary>
 	private IPathData[] mLevelPathDatas;
 	/// <summary>
-	/// Next slot of mPathDatas to build; it only grows until a reset sets it back to 0.
+	/// Next slot of mPathDatas to build; a reset, or a new batch once the buffer is used up, sets
+	/// it back to 0.
 	/// </summary>
 	private int mCurrentPathIndex;
 	/// <summary>
@@ -136,7 +137,10 @@ public partial class EdgeSpawner : MonoBehaviour
 		}
 		else
 		{
-			if (mCurrentPathIndex == PATH_COUNT) { mCurrentPathIndex = 0; GenerateDatas (); }
+			if (mCurrentPathIndex == PATH_COUNT) {
+				mCurrentPathIndex = 0;
+				GenerateDatas ();
+			}
 			tPathData = mPathDatas[mCurrentPathIndex++];
 		}
 		CreatePath (tPathData, m_Mgr);
@@ -727,6 +731,7 @@ public partial class EdgeSpawner : MonoBehaviour
 			float tPosY = m_Pool.m_StarTemplate.Trans.position.y;
 			Vector2 tPosEle = tStarPos;
 			tStar = m_Pool.GetNewStar ();
+			tStar.m_StarNum = tData.StarData.m_starNum;
 			tTmplPos.y = tPosY;
 			tTmplPos.z = tPosZ;
 			tTmplPos = Utility.TransFowardThePath (tTmplPos, tPosEle.y);
@@ -751,6 +756,7 @@ public partial class EdgeSpawner : MonoBehaviour
 			float tPosY = m_Pool.m_StarTemplate.Trans.position.y;
 			Vector2 tPosEle = tStarPos;
 			tStar = m_Pool.GetNewStar ();
+			tStar.m_StarNum = tData.StarData.m_starNum;
 			tTmplPos.y = tPosY;
 			tTmplPos.z = tPosZ;
 			tTmplPos = Utility.TransFowardThePath (tTmplPos, tPosEle.y);

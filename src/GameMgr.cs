@@ -198,7 +198,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 			if (RoundData.Inst.Score != value) {
 				RoundData.Inst.Score = value;
 				if (!GameMgr.Inst.LevelStart)
-					this.m_RoundUI.SetScore(Utility<int>.CatchedStrings[RoundData.Inst.Score]);
+					this.m_RoundUI.SetScore(RoundData.Inst.Score < Utility<int>.CatchedStrings.Length ? Utility<int>.CatchedStrings[RoundData.Inst.Score] : RoundData.Inst.Score.ToString());
 				int bestScore = GameData.Inst.BestScore;
 				if (value > bestScore && !RoundData.Inst.IsNewRecord) {
 					if (bestScore != 0) {
@@ -357,11 +357,11 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 		this.m_RoundStarCount = 0;
 		AnalysisMgr.Inst.OnAnalysisSDKRoundStart();
-		RoundData.Inst.StartTime = UnityEngine.Time.time;
 		this.m_CameraController.enabled = true;
 		this.Percent = 0;
 
 		RoundData.Inst.Reset();
+		RoundData.Inst.StartTime = UnityEngine.Time.time;
 		this.m_ButtonUI.HideCollidingEffect ();
 		this.m_RoundUI.Show();
 		this.m_HeroController.Begin(this.mLevelStarted);
@@ -385,11 +385,11 @@ public class GameMgr : UnityEngine.MonoBehaviour
 			if (!this.mStarted) {
 				this.mStarted = true;
 				AnalysisMgr.Inst.OnAnalysisSDKRoundStart();
-				RoundData.Inst.StartTime = UnityEngine.Time.time;
 				this.m_CameraController.enabled = true;
 				this.Score = 0;
 
 				RoundData.Inst.Reset();
+				RoundData.Inst.StartTime = UnityEngine.Time.time;
 				this.m_RoundUI.Show();
 				this.m_HeroController.Begin(false);
 				this.m_Hero.SetForwardLeft(Utility<object>.RandomBool());
@@ -404,6 +404,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		if (this.mLevelStarted) {
 			this.mLevelStarted = false;
 			RoundData.Inst.WinTime = UnityEngine.Time.time;
+			RoundData.Inst.EndTime = UnityEngine.Time.time;
 			base.StartCoroutine(this.DoLevelWinRound());
 		}
 
@@ -706,6 +707,9 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 	public void hero_translated(float pDistance)
 	{
+		if (!this.mStarted && !this.mLevelStarted) {
+			return;
+		}
 		if (this.mTutorialCtrler.Started) {
 			return;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Linq;
 /// <summary>
 /// Hands out the road pieces: one template and one package for each kind.
 /// </summary>
@@ -62,6 +61,11 @@ public class ModulePool : MonoBehaviour
         mLeftWalls = CreatePackage(m_LeftAlternateWallTemplate);
         mRightWalls = CreatePackage(m_RightAlternateWallTemplate);
         mParallelWalls = CreatePackage(m_ParallelWallTemplate);
+        // Clones made during a round take the current theme.
+        mTiles.cloned += new System.Action<Tile>(SceneMgr.Inst.SwitchTheme);
+        mLeftWalls.cloned += new System.Action<Obstacle>(SceneMgr.Inst.SwitchTheme);
+        mRightWalls.cloned += new System.Action<Obstacle>(SceneMgr.Inst.SwitchTheme);
+        mParallelWalls.cloned += new System.Action<Obstacle>(SceneMgr.Inst.SwitchTheme);
         mColliders = CreatePackage(m_EdgeColliderTemplate);
         mBirds = CreatePackage(m_BirdTemplate);
         mNormalPaths = CreatePackage(m_NormalPathTemplate);
@@ -81,7 +85,15 @@ public class ModulePool : MonoBehaviour
     public Tile[] NormalTiles { get { return mTiles.GetAllObjects(); } }
     public Tile[] NarrowTiles { get { return mNarrowTiles.GetAllObjects(); } }
     public Tile[] EndTiles { get { return mEndTiles.GetAllObjects(); } }
-    public Obstacle[] AlternateWalls { get { return mLeftWalls.GetAllObjects().Concat(mRightWalls.GetAllObjects()).ToArray(); } }
+    public Obstacle[] AlternateWalls
+    {
+        get
+        {
+            List<Obstacle> walls = new List<Obstacle>(mLeftWalls.GetAllObjects());
+            walls.AddRange(mRightWalls.GetAllObjects());
+            return walls.ToArray();
+        }
+    }
     public Obstacle[] ParallelWalls { get { return mParallelWalls.GetAllObjects(); } }
     public EdgeCollider[] UsedColliders { get { return mColliders.GetUsedObjects(); } }
 
@@ -128,7 +140,7 @@ public class ModulePool : MonoBehaviour
     {
         PoolPackage<T> package = new PoolPackage<T>();
         package.Create(INIT_COUNT, pTemplate);
-        mRecyclers.Add(o => { T obj = o as T; if (!package.Holds(obj)) return false; package.Recycle(obj); return true; });
+        mRecyclers.Add(new System.Func<IReturnable, bool>(package.TryRecycle));
         return package;
     }
 }

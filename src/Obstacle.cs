@@ -80,6 +80,7 @@ public class Obstacle : ReturnableObject, IVisualModule, IObjCanBeDisabled
         System.Collections.Hashtable table = new System.Collections.Hashtable();
         table.Add("path", pos);
         table.Add("speed", speed);
+        iTween.MoveTo(gameObject, table);
     }
 
     /// <summary>

@@ -9,6 +9,11 @@ public class PoolPackage<T> : IPoolPackage<T> where T : Component, IReturnable
     private readonly List<T> mObjects = new List<T>();
     private T mTemplate;
 
+    /// <summary>
+    /// Raised with each new clone, once it idles in the pool.
+    /// </summary>
+    public event System.Action<T> cloned;
+
     public int Count { get { return mObjects.Count; } }
     public int CountInUsing { get { return GetUsedObjects().Length; } }
 
@@ -20,7 +25,11 @@ public class PoolPackage<T> : IPoolPackage<T> where T : Component, IReturnable
 
     public T GetNewObject()
     {
-        T obj = mObjects.Find(o => !o.IsInUsing);
+        T obj = null;
+        foreach (T o in mObjects)
+        {
+            if (!o.IsInUsing) { obj = o; break; }
+        }
         if (obj == null) obj = NewObject();
         obj.IsInUsing = true;
         obj.gameObject.SetActive(true);
@@ -45,24 +54,43 @@ public class PoolPackage<T> : IPoolPackage<T> where T : Component, IReturnable
         mObjects.Clear();
     }
 
-    public T[] GetUsedObjects() { return mObjects.FindAll(o => o.IsInUsing).ToArray(); }
-    public T[] GetUnUsedObjects() { return mObjects.FindAll(o => !o.IsInUsing).ToArray(); }
+    public T[] GetUsedObjects() { return GetObjects(true); }
+    public T[] GetUnUsedObjects() { return GetObjects(false); }
     public T[] GetAllObjects() { return mObjects.ToArray(); }
 
     /// <summary>
-    /// Whether this package made the object.
+    /// Recycles the object and answers true when this package made it.
     /// </summary>
-    public bool Holds(T pObject) { return mObjects.Contains(pObject); }
+    public bool TryRecycle(IReturnable pObject)
+    {
+        T obj = pObject as T;
+        if (obj == null || !mObjects.Contains(obj)) return false;
+        Recycle(obj);
+        return true;
+    }
+
+    private T[] GetObjects(bool pInUsing)
+    {
+        List<T> list = new List<T>();
+        foreach (T obj in mObjects)
+        {
+            if (obj.IsInUsing == pInUsing) list.Add(obj);
+        }
+        return list.ToArray();
+    }
 
     /// <summary>
-    /// The clone is woken once, so its Awake has cached its components before it idles inactive.
+    /// The clone is woken once, so its Awake has cached its components, then goes through the same
+    /// enqueued step as a returned object before it idles inactive.
     /// </summary>
     private T NewObject()
     {
         T obj = Object.Instantiate(mTemplate);
         obj.gameObject.SetActive(true);
+        obj.Enqueued();
         obj.gameObject.SetActive(false);
         mObjects.Add(obj);
+        if (cloned != null) cloned(obj);
         return obj;
     }
 }

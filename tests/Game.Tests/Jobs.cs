@@ -234,8 +234,9 @@ public class Jobs
         Fresh();
         ToLotteryRound();
         IShopItem[] locked = Shop.Inst.GetItem(ItemUnlockType.Lottery, false);
+        int coins = GameData.Inst.Coins;
         Click("Lottery");
-        Assert.Equal(0, GameData.Inst.Coins);
+        Assert.Equal(coins - 500, GameData.Inst.Coins);
         IShopItem won = Assert.Single(locked, i => i.IsActivated);
         Assert.Contains("\"" + won.DisplayName + "\"", Panel("Lottery"));
         Click("Confirm");
