@@ -626,7 +626,7 @@ public static class Scene
     static bool Clickable(Button b)
     {
         Image image = b.GetComponent<Image>();
-        return b.enabled && b.interactable && (image == null || image.enabled) && Shown(b.transform);
+        return b.enabled && (image == null || image.enabled) && Shown(b.transform);
     }
 
     static bool Shown(Transform t)

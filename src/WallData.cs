@@ -20,7 +20,6 @@ public class WallData
     public Vector3 Position
     {
         get { return m_Position; }
-        set { m_Position = value; }
     }
 
     public WallType WallType

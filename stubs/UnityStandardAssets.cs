@@ -5,7 +5,7 @@ namespace UnityStandardAssets.Cameras
 {
     public class FreeLookCam : MonoBehaviour
     {
-        [SerializeField] Transform m_Target;
+        Transform m_Target;
         Vector3 mOffset;
         bool mHasOffset;
 

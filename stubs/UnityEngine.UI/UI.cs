@@ -36,7 +36,6 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        public bool interactable = true;
         public UnityEvent onClick = new UnityEvent();
     }
 }

@@ -1,5 +1,5 @@
-// Stands in for UnityEngine.Animator: no animation; it remembers the last trigger, and the scene can say that a
-// trigger's clip calls a method after some seconds (what an animation event does in the real clips).
+// Stands in for UnityEngine.Animator: no animation; the scene can say that a trigger's clip calls a method after
+// some seconds (what an animation event does in the real clips).
 using System;
 using System.Collections.Generic;
 
@@ -9,11 +9,8 @@ namespace UnityEngine
     {
         readonly List<(string trigger, float seconds, Action call)> mClipEvents = new List<(string, float, Action)>();
 
-        public string lastTrigger { get; private set; }
-
         public void SetTrigger(string name)
         {
-            lastTrigger = name;
             foreach (var e in mClipEvents)
                 if (e.trigger == name)
                     Host.AddTimer(e.seconds, this, () => { if (gameObject.activeInHierarchy) e.call(); });

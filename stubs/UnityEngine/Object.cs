@@ -74,7 +74,7 @@ namespace UnityEngine
             return go;
         }
 
-        // The game's types copy what Unity serializes (public or [SerializeField]); the engine's own copy all
+        // The game's types copy what Unity serializes (their public fields); the engine's own copy all
         // fields except [NonSerialized] ones. References into the cloned hierarchy point at the clones.
         static void CopyFields(object from, object to, Type type, Dictionary<object, object> map, int depth)
         {
@@ -85,7 +85,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (!engine && (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !Serializable(f.FieldType))) continue;
+                    if (!engine && (!f.IsPublic || !Serializable(f.FieldType))) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map, engine ? -1 : depth));
                 }
             }
