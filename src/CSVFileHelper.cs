@@ -67,7 +67,13 @@ public class CSVFileHelper
         for (int i = 1; i < pRow.Length; i++)
         {
             string name = pRow[i].Trim();
-            list.m_LevelTemplate[i - 1] = Array.FindLast(sections, section => section.Template.name == name);
+            foreach (LevelSection section in sections)
+            {
+                if (section.Template.name == name)
+                {
+                    list.m_LevelTemplate[i - 1] = section;
+                }
+            }
             if (list.m_LevelTemplate[i - 1] == null)
                 throw new ArgumentException("No path template named " + name);
         }

@@ -29,13 +29,19 @@ namespace TallaFen.Tools.Shop
         public event Action<Dictionary<string, object>> buttonClicked;
         public event PuchaseDelegate purchaseReturned;
 
+        private bool mIsSoundOn = true;
+
         public static Shop Inst { get; private set; }
 
         internal IShopItem[] Items { get; private set; }
 
         public IShopItem SelectedItem { get; set; }
         public bool IsNoAds { get; set; }
-        public bool IsSoundOn { get; set; } = true;
+        public bool IsSoundOn
+        {
+            get { return mIsSoundOn; }
+            set { mIsSoundOn = value; }
+        }
         public float NoadsPriceAmount { get; private set; }
         public string NoadsPriceUnit { get; private set; }
         public string AppID { get { return m_AppID; } }
@@ -64,7 +70,14 @@ namespace TallaFen.Tools.Shop
 
         public IShopItem GetItem(string pName)
         {
-            return Array.Find(Items, item => item.Name == pName);
+            foreach (IShopItem item in Items)
+            {
+                if (item.Name == pName)
+                {
+                    return item;
+                }
+            }
+            return null;
         }
 
         /// <summary>
@@ -72,19 +85,40 @@ namespace TallaFen.Tools.Shop
         /// </summary>
         public IShopItem[] GetItem(ItemUnlockType pType, bool pActivated)
         {
-            IShopItem[] items = Array.FindAll(Items, item => item.UnlockType == pType && item.IsActivated == pActivated);
-            return items.Length == 0 ? null : items;
+            List<IShopItem> items = new List<IShopItem>();
+            foreach (IShopItem item in Items)
+            {
+                if (item.UnlockType == pType && item.IsActivated == pActivated)
+                {
+                    items.Add(item);
+                }
+            }
+            return items.Count == 0 ? null : items.ToArray();
         }
 
         public IShopItem GetItemByID(string pID)
         {
-            return Array.Find(Items, item => item.ID == pID);
+            foreach (IShopItem item in Items)
+            {
+                if (item.ID == pID)
+                {
+                    return item;
+                }
+            }
+            return null;
         }
 
         public IShopItem GetRandomItem()
         {
-            IShopItem[] items = Array.FindAll(Items, item => item.IsActivated && item.UnlockType != ItemUnlockType.RandomItem);
-            return items.Length == 0 ? null : items[UnityEngine.Random.Range(0, items.Length)];
+            List<IShopItem> items = new List<IShopItem>();
+            foreach (IShopItem item in Items)
+            {
+                if (item.IsActivated && item.UnlockType != ItemUnlockType.RandomItem)
+                {
+                    items.Add(item);
+                }
+            }
+            return items.Count == 0 ? null : items[UnityEngine.Random.Range(0, items.Count)];
         }
 
         public void NoAds()
