@@ -416,11 +416,11 @@ public static class Scene
         Transform t = shop.transform;
         ShopItem<DefaultTridShopItem>(t, "Ball (1)", "Classic", ItemUnlockType.Other, "");
         Add<RandomTridShopItem>("Random", t).DisplayName = "Random";
-        ShopItem<LockableTridShopItem>(t, "Ball (30)", "Gold", ItemUnlockType.Money, "ball30").m_Description = "Doubles the coins you pick up";
-        ShopItem<LockableTridShopItem>(t, "Ball (31)", "Fire", ItemUnlockType.Money, "ball31");
-        ShopItem<LockableTridShopItem>(t, "Ball (10)", "Moon", ItemUnlockType.Lottery, "");
-        ShopItem<LockableTridShopItem>(t, "Ball (11)", "Sun", ItemUnlockType.Lottery, "");
-        ShopItem<LockableTridShopItem>(t, "Ball (20)", "Medal", ItemUnlockType.Medal, "");
+        ShopItem<TridShopItem>(t, "Ball (30)", "Gold", ItemUnlockType.Money, "ball30").m_Description = "Doubles the coins you pick up";
+        ShopItem<TridShopItem>(t, "Ball (31)", "Fire", ItemUnlockType.Money, "ball31");
+        ShopItem<TridShopItem>(t, "Ball (10)", "Moon", ItemUnlockType.Lottery, "");
+        ShopItem<TridShopItem>(t, "Ball (11)", "Sun", ItemUnlockType.Lottery, "");
+        ShopItem<TridShopItem>(t, "Ball (20)", "Medal", ItemUnlockType.Medal, "");
 
         GameObject sc = Ui("ShopCanvas", shop.transform.parent);
         sc.AddComponent<Canvas>();

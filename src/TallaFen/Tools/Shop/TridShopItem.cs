@@ -6,7 +6,7 @@ namespace TallaFen.Tools.Shop
     /// <summary>
     /// A ball model in the shop. Its Renderer and MeshFilter are what the ball takes as its skin.
     /// </summary>
-    public abstract class TridShopItem : MonoBehaviour, IShopItem
+    public class TridShopItem : MonoBehaviour, IShopItem
     {
         public string m_ItemName;
         public string m_DisplayName;
