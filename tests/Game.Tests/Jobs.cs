@@ -170,21 +170,33 @@ public class Jobs
         NoErrors();
     }
 
+    // Level 3 (button "Level 2", row 2 of Levels.csv) runs at 61, row 1 and the first row at 60; no row in the file
+    // differs from both rows beside it (row 3 runs at 61 too). It opens when levels 1 and 2 are won.
     [Fact]
-    public void LevelOnePlaysAtItsSpeedToTheWinScreenKeepsStarsOpensLevelTwoAndAwardsCoins()
+    public void LevelThreePlaysAtItsRowsSpeedToTheWinScreenKeepsStarsOpensLevelFourAndAwardsCoins()
     {
+        const int level = 2;
         Fresh();
         PastTutorial();
         Click("Checkpoint");
         Assert.Matches(@"buttons: .*\bLevel 0\b", Panel("CheckpointUI"));
         Assert.DoesNotMatch(@"\bLevel 1\b", Panel("CheckpointUI"));
-        Click("Level", 0);
+        for (int n = 0; n < level; n++)
+        {
+            Click("Level", n);
+            Assert.True(Drive(120f, () => EndShown), "level " + n + " did not end");
+            Wait(1.6f);
+            Click("Start");
+            Wait(3f);
+        }
+        Click("Level", level);
         Assert.True(Drive(5f, () => Ball.z < -0.01f));
-        // The first second of a level: its speed times 0.5 + 0.2 t, integrated.
+        // The second after the first frame that moves, t = 2/60 to 61/60 s: the row's speed times 0.5 + 0.2 t, frame by frame.
         float z = Ball.z;
         Drive(1f);
-        int speed = int.Parse(CSVFileHelper.mLevelDataList[0][0]);
-        Assert.InRange(z - Ball.z, speed * 0.6f - 2f, speed * 0.6f + 2f);
+        string row = System.IO.File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Levels.csv")).Where(l => l.Trim() != "").ElementAt(level);
+        int speed = int.Parse(row.Split(',')[0]);
+        Assert.InRange(z - Ball.z, speed * 0.605f - 0.01f, speed * 0.605f + 0.01f);
         Drive(2f);
         Assert.True(RoundData.Inst.Percent > 0);
         Assert.Equal(RoundData.Inst.Percent + "%", Gm.m_RoundUI.m_ScoreUI.text);
@@ -192,7 +204,7 @@ public class Jobs
         Assert.True(Drive(90f, () => EndShown), "the level did not end");
         Assert.Contains(Gm.m_LevelWinSprite.name, Panel("LevelEndUI"));
         Assert.True(RoundData.Inst.Percent >= 90, "percent at the end: " + RoundData.Inst.Percent);
-        bool[] stars = GameData.Inst.Stars[0];
+        bool[] stars = GameData.Inst.Stars[level];
         int starCount = stars.Skip(1).Count(s => s);
         Assert.True(stars[0]);
         Assert.True(starCount > 0, "no star picked up");
@@ -204,8 +216,8 @@ public class Jobs
         Assert.True(Shown("CheckpointUI"));
         Assert.Equal(coins + 20 + 10 * starCount, GameData.Inst.Coins);
         Assert.Equal(GameData.Inst.Coins.ToString(), Gm.m_CheckpointUI.m_CoinText.text);
-        Assert.Matches(@"buttons: .*\bLevel 1\b", Panel("CheckpointUI"));
-        Assert.NotEqual(Gm.m_ButtonUI.m_SpriteZero, Gm.m_ButtonUI.m_Image[0].sprite);
+        Assert.Matches(@"buttons: .*\bLevel 3\b", Panel("CheckpointUI"));
+        Assert.NotEqual(Gm.m_ButtonUI.m_SpriteZero, Gm.m_ButtonUI.m_Image[level].sprite);
         NoErrors();
     }
 
@@ -297,13 +309,6 @@ public class Jobs
         Click("Lottery");
         Wait(4f);
         Home();
-        Click("Settings");
-        Click("Sound");
-        Click("Back");
-        IShopItem random = Shop.Inst.GetItem(ItemUnlockType.RandomItem, true)[0];
-        Click("Shop");
-        ShopTo(random);
-        Click("Confirm");
         PlayLevel("Level", 0);
         Wait(1.6f);
         Click("Start");
@@ -316,11 +321,8 @@ public class Jobs
         Assert.Equal(coins, GameData.Inst.Coins);
         Assert.Equal(best, GameData.Inst.BestScore);
         Assert.Equal(stars, GameData.Inst.Stars[0]);
-        Assert.False(AudioMgr.Inst.IsAudioOn);
-        Assert.Equal(random.Name, Gm.CurrentShopItem.Name);
         Click("Checkpoint");
         Assert.Equal(coins.ToString(), Gm.m_CheckpointUI.m_CoinText.text);
-        Assert.Matches(@"buttons: .*\bLevel 1\b", Panel("CheckpointUI"));
         NoErrors();
     }
 

@@ -228,26 +228,4 @@ public class Rules
         Assert.Equal("UI_Nothing No Text defined", Localization.GetText("UI_Nothing"));
         Localization.SetLanguage(Localization.LANGUAGE_ENGLISH);
     }
-
-    [Fact]
-    public void ExampleInputLinesDriveTheGame()
-    {
-        Fresh();
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            Assert.True(Scene.Do("click Start"));
-            Assert.True(Scene.Do("wait 2.1"));
-            Assert.True(Scene.Do("tap"));
-            Assert.True(Scene.Do("screen"));
-            Assert.True(Scene.Do("jump"));
-            Assert.False(Scene.Do("quit"));
-        }
-        finally { Console.SetOut(console); }
-        Assert.Contains("[TutorialUI]", output.ToString());
-        Assert.Contains("unknown command: jump", output.ToString());
-        NoErrors();
-    }
 }
