@@ -108,7 +108,10 @@ public static class Scene
         Transform t = prefabs.transform;
         p.m_TileTemplate = TileOf("Tile", t, RoadType.Normal, "Tile", 16f, 203.9826f);
         p.m_NarrowTileTemplate = TileOf("NarrowTile", t, RoadType.Narrow, "Tile", 6.75f, 40f);
-        p.m_EndTileTemplate = TileOf("EndTile", t, RoadType.Normal, "Win", 16f, 203.9826f);
+        // The level's finish line: a short Win trigger where the percent's count ends (the level's length, up to
+        // the end tile's centre, less 20).
+        p.m_EndTileTemplate = TileOf("EndTile", t, RoadType.Normal, "Win", 16f, 4f);
+        p.m_EndTileTemplate.transform.GetChild(0).localPosition = new Vector3(0f, 0f, 20f);
         p.m_NormalPathTemplate = Add<NormalPath>("NormalPath", t);
         p.m_NarrowPathTemplate = Add<NarrowPath>("NarrowPath", t);
         p.m_DoubleNarrowPathTemplate = Add<DoubleNarrowPath>("DoubleNarrowPath", t);
@@ -161,8 +164,7 @@ public static class Scene
                 }, 1, 4, new StarData(new Vector3(0f, 0f, 40f), 0), Alt(5f, 140f))),
             ("Hard4", Road(new ReversedPathData(RoadType.Normal, O, O, 0), 1, 5, null,
                 Par(6.5f, 80f), Par(-6.5f, 80f), Alt(5f, 115f), Par(6.5f, 150f), Par(-6.5f, 150f))));
-        // One end tile: the ball wins as it rolls onto it, near the end of the level's length (what the percent
-        // counts).
+        // One end tile: the ball wins at its finish line.
         g.m_LevelEndTemplate = Sections(t, ("End", Road(new EndPathData(RoadType.Normal, O, O) { m_ShortestTileCount = 1 }, 1, 0, null)))[0];
         g.m_TutorialTempalte = Sections(t, ("Tutorial", Road(Normal(), 2, 0, null)))[0];
         g.m_RampPathBak = g.m_StartTemplate[0].m_Template;
@@ -458,7 +460,7 @@ public static class Scene
         item.m_Description = display + " ball";
         item.m_UnlockType = type;
         item.m_ProductID = productId;
-        if (type == ItemUnlockType.Money) { item.m_Price = "0.99"; item.m_PriceUnit = "$"; }
+        if (type == ItemUnlockType.Money) { item.m_Price = "0.99"; item.m_PriceAmount = 0.99f; item.m_PriceUnit = "$"; }
         return item;
     }
 
@@ -580,7 +582,8 @@ public static class Scene
     }
 
     // Each shown panel (a Canvas' child, active and not scaled to 0) with its texts, sprites and
-    // buttons, then the score, percent, coins and the ball's position.
+    // buttons, then the score, percent, coins and the ball's position, the theme, skin and camera tilt,
+    // and the birds on the road.
     public static string Screen()
     {
         StringBuilder sb = new StringBuilder();
@@ -603,6 +606,16 @@ public static class Scene
         Vector3 p = GameMgr.Inst.m_Hero.transform.position;
         sb.AppendFormat(CultureInfo.InvariantCulture, "score {0}  percent {1}  coins {2}  ball ({3:0.0}, {4:0.0}, {5:0.0})\n",
             RoundData.Inst.Score, RoundData.Inst.Percent, GameData.Inst.Coins, p.x, p.y, p.z);
+        // The theme is told by the sky's colour, the skin by the ball's material.
+        SceneMgr sm = SceneMgr.Inst;
+        GraphicConfig theme = sm.m_GraphicConfigs.FirstOrDefault(g => g.m_CameraColor == sm.m_Camera.backgroundColor);
+        sb.AppendFormat(CultureInfo.InvariantCulture, "theme {0}  skin {1}  camera {2:0.0}\n", theme == null ? "-" : theme.m_TileMaterial.name.Replace("Tile", ""),
+            GameMgr.Inst.m_Hero.m_Renderer.sharedMaterial.name, GameMgr.Inst.m_CameraController.transform.localEulerAngles.x);
+        foreach (Tile t in GameMgr.Inst.ObjectPool.NormalTiles.Where(t => t.IsInUsing && t.Bird != null))
+        {
+            Vector3 b = t.Bird.Position;
+            sb.AppendFormat(CultureInfo.InvariantCulture, "bird ({0:0.0}, {1:0.0}, {2:0.0})\n", b.x, b.y, b.z);
+        }
         return sb.ToString();
     }
 
@@ -617,6 +630,8 @@ public static class Scene
             case "click": Click(w[1], w.Length > 2 ? int.Parse(w[2]) : (int?)null); break;
             case "wait": Host.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
             case "screen": Console.Write(Screen()); break;
+            case "background": Host.SetPaused(true); break;
+            case "foreground": Host.SetPaused(false); break;
             case "quit": return false;
             default: Console.WriteLine("unknown command: " + pLine); break;
         }

@@ -1,6 +1,7 @@
 // Stands in for the ads/billing/social SDK (TallaFen.Tools.IAP.IxlatorIAPSDK): billing answers
-// unpaid and restores nothing, banners keep a state, a push ad is never fetched, a rewarded video is
-// ready once fetched, and rate/leaderboard/score/share/e-mail/follow/like/app wall/big ads are recorded and logged.
+// unpaid (paid only where a test sets Paid) and restores nothing, banners keep a state, a push ad and
+// the app wall are never fetched (so the app-wall buttons never show), a rewarded video is ready once
+// fetched, and rate/leaderboard/score/share/e-mail/follow/like/app wall/big ads are recorded and logged.
 using System.Collections.Generic;
 
 namespace TallaFen.Tools.IAP
@@ -11,6 +12,9 @@ namespace TallaFen.Tools.IAP
         public static readonly List<string> Calls = new List<string>();
 
         public static bool BannerShown { get; private set; }
+
+        // Billing's answer: unpaid unless a test sets it.
+        public static bool Paid;
 
         static bool mBannerRemoved, mVideoReady;
         static delfinshRewardedVedioCallBack mVideoFinished;
@@ -33,7 +37,7 @@ namespace TallaFen.Tools.IAP
         public static void purchase(string productId, delpurchaseCallBack callBack)
         {
             Record("purchase", productId);
-            callBack(productId, 0);
+            callBack(productId, Paid ? 1 : 0);
         }
 
         public static void getProductPrice(string productId, delgetProductPriceCallBack callBack)

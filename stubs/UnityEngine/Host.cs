@@ -57,7 +57,7 @@ namespace UnityEngine
         internal static readonly List<Object> sDestroyQueue = new List<Object>();
         static readonly List<Timer> sTimers = new List<Timer>();
         static HashSet<long> sContacts = new HashSet<long>();
-        static bool sPress;
+        static bool sPress, sBackground;
 
         // Exceptions thrown by the game's messages, coroutines and invokes; as in Unity they are logged and the frame goes on.
         public static readonly List<Exception> Errors = new List<Exception>();
@@ -71,6 +71,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            if (sBackground) return;
             Time.s_Frame++;
             Time.s_Time += Time.deltaTime;
             Input.s_MouseDown = sPress;
@@ -103,9 +104,11 @@ namespace UnityEngine
             sCoroutines.RemoveAll(c => c.m_Done);
         }
 
-        // Sends OnApplicationFocus and OnApplicationPause as a phone does when the game goes to or comes from the background.
+        // Sends OnApplicationFocus and OnApplicationPause as a phone does when the game goes to or comes from the background;
+        // no frame runs while it is there.
         public static void SetPaused(bool paused)
         {
+            sBackground = paused;
             foreach (MonoBehaviour b in sBehaviours.ToArray())
             {
                 if (!b.m_Awoken || !b.gameObject.activeInHierarchy) continue;
@@ -119,7 +122,7 @@ namespace UnityEngine
         {
             sBehaviours.Clear(); sColliders.Clear(); sBodies.Clear(); sCoroutines.Clear();
             sDestroyQueue.Clear(); sTimers.Clear(); sContacts.Clear(); Errors.Clear();
-            sPress = Input.s_MouseDown = false;
+            sPress = sBackground = Input.s_MouseDown = false;
             Time.s_Time = 0;
             Time.s_Frame = 0;
             Time.timeScale = 1f;

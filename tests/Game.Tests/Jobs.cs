@@ -275,6 +275,41 @@ public class Jobs
     }
 
     [Fact]
+    public void PaidBillingUnlocksAndSelectsTheGoldBallAndNoAdsTakesTheBannerAway()
+    {
+        Fresh();
+        Wait(11f);
+        Assert.True(IxlatorIAPSDK.BannerShown);
+        IxlatorIAPSDK.Paid = true;
+        try
+        {
+            IShopItem gold = Shop.Inst.GetItem("Ball (30)");
+            int coins = GameData.Inst.Coins;
+            Click("Shop");
+            ShopTo(gold);
+            Click("Confirm");
+            Assert.True(gold.IsActivated);
+            Assert.Equal("Owned", Shop.Inst.m_PurchaseView.m_PriceText.text);
+            Assert.Equal(coins + 1000, GameData.Inst.Coins);
+            Assert.Contains("Business $ 99 Item ball30 cart", GameAnalytics.Events);
+            Click("Confirm");
+            Assert.Same(gold, Shop.Inst.SelectedItem);
+            Assert.Same(Skin(gold), Gm.m_Hero.m_Renderer.sharedMaterial);
+
+            Click("Ads");
+            Assert.True(Shop.Inst.IsNoAds);
+            Assert.DoesNotMatch(@"\bAds\b", Panel("StartUI"));
+            Assert.False(IxlatorIAPSDK.BannerShown);
+            Assert.Contains("Business  0 NoAds noads cart", GameAnalytics.Events);
+        }
+        finally
+        {
+            IxlatorIAPSDK.Paid = false;
+        }
+        NoErrors();
+    }
+
+    [Fact]
     public void NoAdsIsRefusedAndSoundOffIsKept()
     {
         Fresh();
