@@ -108,10 +108,10 @@ public static class Scene
         Transform t = prefabs.transform;
         p.m_TileTemplate = TileOf("Tile", t, RoadType.Normal, "Tile", 16f, 203.9826f);
         p.m_NarrowTileTemplate = TileOf("NarrowTile", t, RoadType.Narrow, "Tile", 6.75f, 40f);
-        // The level's finish line: a short Win trigger where the percent's count ends (the level's length, up to
-        // the end tile's centre, less 20).
+        // The level's finish line: a short Win trigger that the ball (1 deep) meets where the percent's count ends,
+        // 20 short of the end tile's centre (the level's length).
         p.m_EndTileTemplate = TileOf("EndTile", t, RoadType.Normal, "Win", 16f, 4f);
-        p.m_EndTileTemplate.transform.GetChild(0).localPosition = new Vector3(0f, 0f, 20f);
+        p.m_EndTileTemplate.transform.GetChild(0).localPosition = new Vector3(0f, 0f, 17.5f);
         p.m_NormalPathTemplate = Add<NormalPath>("NormalPath", t);
         p.m_NarrowPathTemplate = Add<NarrowPath>("NarrowPath", t);
         p.m_DoubleNarrowPathTemplate = Add<DoubleNarrowPath>("DoubleNarrowPath", t);
@@ -129,6 +129,7 @@ public static class Scene
         p.m_CoinTemplate = Pickup<Coin>("Doll", t);
         p.m_StarTemplate = Pickup<Star>("Star", t);
         p.m_BirdTemplate = Add<Animator>("Bird", t).gameObject.AddComponent<Bird>();
+        p.m_BirdTemplate.m_Speed = 40f;
         // Nothing falls here, so a road's edges are what end a round: each reaches out past where the ball can be
         // on the road before (the 16 wide road, a lane), so that a ball off the road always meets one.
         p.m_EdgeColliderTemplate = MeshTrigger(Tagged("Edge", t, new Vector3(0f, 0.5f, 0f)), new Vector3(4.25f, 10f, 1f)).gameObject.AddComponent<EdgeCollider>();

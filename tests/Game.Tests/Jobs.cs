@@ -61,6 +61,29 @@ public class Jobs
     }
 
     [Fact]
+    public void BirdFliesAwayWhenTheBallRollsOntoItsTile()
+    {
+        Fresh();
+        PastTutorial();
+        // Birds sit in one tile of ten; with this seed the round's road has one early.
+        UnityEngine.Random.InitState(11);
+        StartRound();
+        Tile tile = null;
+        Assert.True(Drive(30f, () => (tile = Gm.ObjectPool.NormalTiles.FirstOrDefault(t => t.IsInUsing && t.Bird != null
+            && Math.Abs(t.Trans.position.z - Ball.z) < t.Length * 0.5f - 1f)) != null), "no bird met");
+        Bird bird = tile.Bird;
+        Vector3 start = bird.Position;
+        Animator animator = bird.GetComponent<Animator>();
+        Drive(0.2f);
+        Assert.True(animator.enabled);
+        Assert.True(bird.Position.y > start.y, "the bird does not fly away");
+        Assert.True(Drive(4f, () => !animator.enabled), "the bird's flight does not end");
+        Assert.True(bird.IsInUsing);
+        Assert.Equal(bird.m_FlyDistanceX, Math.Abs(bird.Position.x - start.x), 2);
+        NoErrors();
+    }
+
+    [Fact]
     public void CoinIsPickedUpAndWallOrRoadEdgeEndsTheRound()
     {
         Fresh();
@@ -107,6 +130,9 @@ public class Jobs
         Wait(5.5f);
         Assert.Equal(coins + 500, GameData.Inst.Coins);
         Assert.Equal(GameData.Inst.Coins.ToString(), end.m_CoinText.text);
+        Click("Share");
+        Assert.StartsWith("shareApp(I scored " + best + " ", IxlatorIAPSDK.Calls.Last());
+        Assert.Equal(best, GameData.Inst.BestScore);
 
         Home();
         Assert.True(Shown("StartUI"));
@@ -203,7 +229,11 @@ public class Jobs
 
         Assert.True(Drive(90f, () => EndShown), "the level did not end");
         Assert.Contains(Gm.m_LevelWinSprite.name, Panel("LevelEndUI"));
-        Assert.True(RoundData.Inst.Percent >= 90, "percent at the end: " + RoundData.Inst.Percent);
+        // The ball wins at the finish line, where the percent's count reaches 100; the percent shown is the distance
+        // last reported (every 20 frames).
+        Assert.InRange(-Ball.z * 100f / (Gm.m_PathLenth - 20f), 100f, 100.5f);
+        Assert.True(RoundData.Inst.Duration > 10f, "round time " + RoundData.Inst.Duration);
+        Assert.True(RoundData.Inst.Percent >= 97, "percent at the end: " + RoundData.Inst.Percent);
         bool[] stars = GameData.Inst.Stars[level];
         int starCount = stars.Skip(1).Count(s => s);
         Assert.True(stars[0]);
@@ -405,15 +435,17 @@ public class Jobs
     {
         Fresh();
         PastTutorial();
+        float start = Time.time;
         StartRound();
         Crash(3f);
+        Assert.InRange(RoundData.Inst.Duration, 3f, Time.time - start);
         List<string> events = GameAnalytics.Events;
         Assert.Contains("Progression Start CloudBallRound", events);
         string byId = Assert.Single(events, e => e.StartsWith("Design RoundScoreByID:0 "));
         int score = int.Parse(byId.Split(' ').Last());
         Assert.True(score > 0);
         Assert.Contains("Design Round:Round_Score " + (int)(score * 0.1f), events);
-        Assert.Single(events, e => e.StartsWith("Design Round:Round_Duration "));
+        Assert.Contains("Design Round:Round_Duration " + (int)(RoundData.Inst.Duration * 0.1f), events);
 
         Home();
         Click("Checkpoint");

@@ -30,6 +30,7 @@ static class Play
         Set(typeof(GameData), "_inst", new GameData());
         Set(typeof(RoundData), "_inst", new RoundData());
         Set(typeof(AnalysisMgr), "_inst", null);
+        Set(typeof(ShopScreenShotUtil), "mPicturePath", null);
         CSVFileHelper.mLevelDataList.Clear();
         CSVFileHelper.mLevelChallengeDataList.Clear();
         CSVFileHelper.m_HeroSpeed = 0;

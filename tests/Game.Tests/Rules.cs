@@ -99,7 +99,7 @@ public class Rules
     }
 
     [Fact]
-    public void PoolTakesAnObjectBackOnceAndLeavesOneItDidNotMake()
+    public void PoolTakesAnObjectBackOnceLeavesOneItDidNotMakeAndReadiesNewClones()
     {
         Fresh();
         ModulePool pool = Gm.ObjectPool;
@@ -119,6 +119,50 @@ public class Rules
 
         pool.Recycle(pool.m_StartTile);
         Assert.True(pool.m_StartTile.gameObject.activeSelf);
+
+        // A clone made once a theme is on wears it, and a new bird idles as a returned one does.
+        SceneMgr.Inst.SwitchTheme();
+        int count = pool.NormalTiles.Length;
+        Tile clone = null;
+        while (pool.NormalTiles.Length == count) clone = pool.GetNewTile();
+        Assert.Same(SceneMgr.Inst.m_GraphicConfigs[0].m_TileMaterial, clone.Renderer.sharedMaterial);
+        for (int i = 0; i < 5; i++) Assert.False(pool.GetNewBird().GetComponent<Animator>().enabled);
+        NoErrors();
+    }
+
+    [Fact]
+    public void GiftCountdownEndsInTheGift()
+    {
+        Fresh();
+        PastTutorial();
+        StartRound();
+        // The round's end falls on the loop's gift slot, before five minutes have passed.
+        GameData.Inst.RoundCountSinceInstalled = 9;
+        GameData.Inst.RoundCount = 4;
+        Crash();
+        Assert.Equal(Op.ShowGiftCountdown, RoundMgr.Inst.OperationType);
+        int coins = GameData.Inst.Coins;
+        Click("Lottery");
+        Assert.Equal(coins, GameData.Inst.Coins);
+        Wait(RoundMgr.Inst.GiftLoopTime + 1f);
+        Assert.Contains("\"00:00\"", Panel("EndUI"));
+        Click("Lottery");
+        Assert.Equal(coins + 10, GameData.Inst.Coins);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DailyPicksDrawnYesterdayAreDrawnAgainAfterTheLevelScreenOpensToday()
+    {
+        Fresh();
+        int pick = GameData.Inst.LevelChallengeNum[0];
+        GameData.Inst.ChallengeStars[pick][1] = true;
+        Gm.timeLast = DateTime.Now.AddDays(-1);
+        Click("Checkpoint");
+        ConfigHelper.SaveConfig();
+        Build();
+        Assert.False(GameData.Inst.ChallengeStars[pick][1]);
+        Assert.Equal(DateTime.Today, Gm.timeLast.Date);
         NoErrors();
     }
 
