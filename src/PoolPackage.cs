@@ -28,7 +28,11 @@ public class PoolPackage<T> : IPoolPackage<T> where T : Component, IReturnable
         T obj = null;
         foreach (T o in mObjects)
         {
-            if (!o.IsInUsing) { obj = o; break; }
+            if (!o.IsInUsing)
+            {
+                obj = o;
+                break;
+            }
         }
         if (obj == null) obj = NewObject();
         obj.IsInUsing = true;

@@ -84,6 +84,22 @@ public class Jobs
     }
 
     [Fact]
+    public void RampBonusSpeedsTheBallUpAndTiltsTheCamera()
+    {
+        Fresh();
+        PastTutorial();
+        StartRound();
+        Assert.Contains("camera 20.0", Scene.Screen());
+        float last = 0f, z = Ball.z;
+        Assert.True(Drive(40f, () => { last = z - Ball.z; z = Ball.z; return GameData.Inst.IsRampPathPlayed; }), "no ramp bonus met");
+        Host.Step();
+        Assert.InRange((z - Ball.z) / last, 1.45f, 1.55f);
+        Drive(1f);
+        Assert.Contains("camera 25.0", Scene.Screen());
+        NoErrors();
+    }
+
+    [Fact]
     public void CoinIsPickedUpAndWallOrRoadEdgeEndsTheRound()
     {
         Fresh();
