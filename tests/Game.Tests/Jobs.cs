@@ -180,6 +180,14 @@ public class Jobs
         Drive(0.5f);
         Assert.True(Ball.z < z - 10f, "the ball did not go on");
         Assert.True(Gm.GameStarted);
+
+        // The phone sends the game to the background and back: the round waits on the pause screen.
+        Scene.Do("background");
+        Scene.Do("foreground");
+        z = Ball.z;
+        Wait(1f);
+        Assert.Equal(z, Ball.z);
+        Assert.Matches(@"buttons: .*\bResume\b", Panel("RoundUI"));
         NoErrors();
     }
 
