@@ -231,22 +231,24 @@ public class Jobs
         Click("Checkpoint");
         Assert.Matches(@"buttons: .*\bLevel 0\b", Panel("CheckpointUI"));
         Assert.DoesNotMatch(@"\bLevel 1\b", Panel("CheckpointUI"));
-        for (int n = 0; n < level; n++)
+        // Each level rolls at its row's speed (rows 0 to 2: 60, 60, 61, so that a level that took the row before or after
+        // its own would roll at another speed in one of them).
+        string[] rows = System.IO.File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Levels.csv")).Where(l => l.Trim() != "").ToArray();
+        for (int n = 0; n <= level; n++)
         {
             Click("Level", n);
+            Assert.True(Drive(5f, () => Ball.z < -0.01f));
+            // The second after the first frame that moves, t = 2/60 to 61/60 s: the row's speed times 0.5 + 0.2 t, frame by frame.
+            float z = Ball.z;
+            Drive(1f);
+            int speed = int.Parse(rows[n].Split(',')[0]);
+            Assert.InRange(z - Ball.z, speed * 0.605f - 0.01f, speed * 0.605f + 0.01f);
+            if (n == level) break;
             Assert.True(Drive(120f, () => EndShown), "level " + n + " did not end");
             Wait(1.6f);
             Click("Start");
             Wait(3f);
         }
-        Click("Level", level);
-        Assert.True(Drive(5f, () => Ball.z < -0.01f));
-        // The second after the first frame that moves, t = 2/60 to 61/60 s: the row's speed times 0.5 + 0.2 t, frame by frame.
-        float z = Ball.z;
-        Drive(1f);
-        string row = System.IO.File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Levels.csv")).Where(l => l.Trim() != "").ElementAt(level);
-        int speed = int.Parse(row.Split(',')[0]);
-        Assert.InRange(z - Ball.z, speed * 0.605f - 0.01f, speed * 0.605f + 0.01f);
         Drive(2f);
         Assert.True(RoundData.Inst.Percent > 0);
         Assert.Equal(RoundData.Inst.Percent + "%", Gm.m_RoundUI.m_ScoreUI.text);
