@@ -160,7 +160,7 @@ public static class Scene
             ("Hard2", Road(Lanes(new BrokenNarrowPathData(RoadType.BrokenNarrow, O, O) { m_MinBrokenTileCount = 2, m_MaxBrokenTileCount = 3 }), 6, 0, null)),
             ("Hard3", Road(new RampPathData(RoadType.Ramp, O, O, 0)
                 {
-                    m_BonusPathSettings = new PathSettings { m_HeroSpeed = -120f, m_RoatationX = 385f },
+                    m_BonusPathSettings = new PathSettings { m_HeroSpeed = -120f, m_RoatationX = 384.5f },
                     m_BonusData = new BonusData { m_MinX = -2f, m_MaxX = 2f, m_MinZ = -150f, m_MaxZ = -60f }
                 }, 1, 4, new StarData(new Vector3(0f, 0f, 40f), 0), Alt(5f, 140f))),
             ("Hard4", Road(new ReversedPathData(RoadType.Normal, O, O, 0), 1, 5, null,

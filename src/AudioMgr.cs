@@ -266,7 +266,7 @@ public class AudioMgr : MonoBehaviour
 		{
 			// Neither coin source is null-checked, and the clip array must not be empty.
 			AudioSource pCoinAudio = (mLastActiveCoinAudio == m_CoinAudio1) ? m_CoinAudio2 : m_CoinAudio1;
-			int pIndex = 0;
+			int pIndex = -1;
 			float time = Time.time;
 			
 			AudioClip newClip = null;

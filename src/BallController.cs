@@ -24,8 +24,8 @@ public class BallController : MonoBehaviour
 	
 	void Awake()
 	{
-		mDefaultPos = transform.position;
-		mDefaultRotation = transform.localRotation.eulerAngles;
+		mDefaultPos = m_Target.transform.position;
+		mDefaultRotation = m_Target.transform.localRotation.eulerAngles;
 	}
 
 	void LateUpdate()
@@ -65,7 +65,7 @@ public class BallController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Puts the hero back at the pose captured in Awake. This does not clear mStarted, so call Stop
+	/// Puts the hero back at its own pose captured in Awake. This does not clear mStarted, so call Stop
 	/// first.
 	/// </summary>
 	public void ResetHero()

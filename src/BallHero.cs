@@ -121,7 +121,7 @@ public class BallHero : MonoBehaviour {
 
         Material material = m_Renderer.material;
         Material skinMaterial = playerRenderer.sharedMaterial;
-        m_Renderer.material = skinMaterial;
+        m_Renderer.sharedMaterial = skinMaterial;
         // The old material is destroyed so the instance that reading .material created does not
         // leak. The same goes for the mesh below.
         Destroy(material);
@@ -129,7 +129,7 @@ public class BallHero : MonoBehaviour {
 
         MeshFilter playerMeshFilter = skin.GetComponent<MeshFilter>(); if (playerMeshFilter == null) return;
         Mesh skinMesh = m_MeshFilter.mesh;
-        m_MeshFilter.mesh = playerMeshFilter.sharedMesh;
+        m_MeshFilter.sharedMesh = playerMeshFilter.sharedMesh;
         Destroy(skinMesh);
 
     }
@@ -232,7 +232,9 @@ public class BallHero : MonoBehaviour {
 
     public void SetForwardLeft(bool pIsForwardLeft)
     {
-        IsForwardLeft = pIsForwardLeft;
+        // Positive x runs left, as mSpeed and mForwardLeft start; the speed is mirrored only when
+        // the ball runs the other way.
+        if (pIsForwardLeft == (mSpeed.x > 0)) mForwardLeft = pIsForwardLeft; else IsForwardLeft = pIsForwardLeft;
     }
 
     public void SetVerticalVelocity(float pVerticalVelocity)

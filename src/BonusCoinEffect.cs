@@ -24,7 +24,7 @@ public class BonusCoinEffect : MonoBehaviour
     {
         Material temp = m_Renderer.material;
 
-        m_Renderer.material = pMaterial;
+        m_Renderer.sharedMaterial = pMaterial;
 
         Destroy(temp);
     }

@@ -301,8 +301,8 @@ public class ButtonUI : MonoBehaviour
         if (effect != null)
         {
             effect.gameObject.SetActive(true);
+            effect.ShowCollidingEffect(tempPos);
         }
-        effect.ShowCollidingEffect(tempPos);
 
         //音效tiaoCoin
         TiaoCoin = AudioMgr.Inst.m_TiaoCoin;

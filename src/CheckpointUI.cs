@@ -179,6 +179,8 @@ public class CheckpointUI : GameUIPanel
 
     public void UpdateCoinText()
     {
+        // A count-up sets the text itself, step by step up to the new total.
+        bool tCounting = this.gameObject.activeInHierarchy && GameData.Inst.Coins > mCoin;
         if (this.gameObject.activeInHierarchy)
         {
             StartCoroutine(DoUpdateCoinText());
@@ -186,6 +188,6 @@ public class CheckpointUI : GameUIPanel
         // StartCoroutine runs the count-up up to its first yield immediately, so it has already
         // read the old mCoin.
         mCoin = GameData.Inst.Coins;
-        m_CoinText.text = mCoin.ToString();
+        if (!tCounting) m_CoinText.text = mCoin.ToString();
     }
 }

@@ -216,6 +216,8 @@ public class EndUI : GameUIPanel {
 
         // Unity cannot start a coroutine on an inactive object, so animation is skipped when the
         // panel is not in the hierarchy.
+        // A count-up sets the text itself, step by step up to the new total.
+        bool tCounting = this.gameObject.activeInHierarchy && pShowAnimation && GameData.Inst.Coins > this.mCoin;
         if (this.gameObject.activeInHierarchy && pShowAnimation) {
             StartCoroutine(this.DoUpdateCoinText());
         }
@@ -223,7 +225,7 @@ public class EndUI : GameUIPanel {
         // This must come after StartCoroutine. The coroutine reads the old mCoin before its first
         // yield, so updating first would leave nothing to count up.
         this.mCoin = GameData.Inst.Coins;
-        this.m_CoinText.text  = this.mCoin.ToString();
+        if (!tCounting) this.m_CoinText.text  = this.mCoin.ToString();
     }
 
     /// <summary>

@@ -110,6 +110,8 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 	private UnityEngine.Vector3 mCamStartRotation;
 
+	private UnityEngine.Vector3 mFollowStartRotation;
+
 	private IPath mPrePath;
 
 	private TutorialController mTutorialCtrler;
@@ -227,6 +229,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		GameMgr._inst = this;
 		this.mCameraStartPos = this.m_CameraController.transform.position;
 		this.mCamStartRotation = this.m_CameraController.transform.localEulerAngles;
+		this.mFollowStartRotation = this.m_ObjectFollowCamera.localEulerAngles;
 		this.mTutorialCtrler = base.GetComponent<TutorialController>();
 		UnityEngine.Application.targetFrameRate = 60;
 	}
@@ -663,9 +666,10 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 		mLevelNumData = new bool[4];
 
-		base.StopCoroutine("UpdateCam");
+		if (this.mUpdateCamCoroutine != null) base.StopCoroutine(this.mUpdateCamCoroutine);
 		this.m_CameraController.transform.position = this.mCameraStartPos;
 		this.m_CameraController.transform.localEulerAngles = this.mCamStartRotation;
+		this.m_ObjectFollowCamera.localEulerAngles = this.mFollowStartRotation;
 		this.m_CameraController.enabled = true;
 		this.m_Spawner.CreateStartObjects(3);
 		this.ReloadHero();
@@ -685,9 +689,10 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		base.StopCoroutine("OnHeroCrossBorder");
 		this.m_HeroController.ResetHero();
 		this.m_Spawner.Reset();
-		base.StopCoroutine("UpdateCam");
+		if (this.mUpdateCamCoroutine != null) base.StopCoroutine(this.mUpdateCamCoroutine);
 		this.m_CameraController.transform.position = this.mCameraStartPos;
 		this.m_CameraController.transform.localEulerAngles = this.mCamStartRotation;
+		this.m_ObjectFollowCamera.localEulerAngles = this.mFollowStartRotation;
 		this.m_CameraController.enabled = true;
 		this.m_Spawner.CreateStartObjects(3);
 		this.ReloadHero();
@@ -739,17 +744,19 @@ public class GameMgr : UnityEngine.MonoBehaviour
 			var angle_child_final = angle_child;
 			angle_child_final.x += pAngleX - angle.x;
 			float updateStep = (pAngleX > angle.x) ? 0.6f : -0.6f;
-			float step = 0.2f;
+			float step = 0.3f;
 			yield return new UnityEngine.WaitForEndOfFrame();
 			while (UnityEngine.Mathf.Abs(angle.x - pAngleX) > step) {
 				angle.x += updateStep;
 				this.m_CameraController.transform.localEulerAngles = angle;
 				angle_child.x += updateStep;
+				this.m_ObjectFollowCamera.localEulerAngles = angle_child;
 				yield return new UnityEngine.WaitForSeconds(0.02f);
 			}
 			angle.x = pAngleX;
 			this.m_CameraController.transform.localEulerAngles = angle;
 			angle_child = angle_child_final;
+			this.m_ObjectFollowCamera.localEulerAngles = angle_child;
 		}
 	}
 	public void hero_ballTurning(BallHero pObject)

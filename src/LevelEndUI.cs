@@ -124,12 +124,14 @@ public class LevelEndUI : GameUIPanel {
         // The ratio is always shown against a fixed 500. Only m_CoinText is animated.
         this.m_CoinCountText.text = GameData.Inst.Coins + "/" + 500;
 
+        // A count-up sets the text itself, step by step up to the new total.
+        bool tCounting = this.gameObject.activeInHierarchy && pShowAnimation && GameData.Inst.Coins > this.mCoin;
         if (this.gameObject.activeInHierarchy && pShowAnimation) {
             StartCoroutine(this.DoUpdateCoinText());
         }
 
         this.mCoin = GameData.Inst.Coins;
-        this.m_CoinText.text  = this.mCoin.ToString();
+        if (!tCounting) this.m_CoinText.text  = this.mCoin.ToString();
     }
 
     /// <summary>

@@ -21,8 +21,7 @@ public class NarrowPathData : PathData, INarrowPathData
         : this(pSource.RoadType, pSource.StartPos, pSource.EndPos)
     {
         m_CoinData = pSource.m_CoinData.ShallowClone();
-        pSource.mStarData = new StarData(new Vector3(0, 0, 0), 0);
-        mStarData = pSource.mStarData.ShallowClone();
+        if (pSource.mStarData != null) mStarData = pSource.mStarData.ShallowClone();
         m_TileCount = pSource.m_TileCount;
         HorizontalOffset = pSource.HorizontalOffset;
 

@@ -150,7 +150,7 @@ public class SceneMgr : MonoBehaviour
 	private static void UpdateMaterial(IVisualModule pObj,Material pNewMaterial) 
 	{
 		Material old = pObj.Renderer.material;
-		pObj.Renderer.material = pNewMaterial;
+		pObj.Renderer.sharedMaterial = pNewMaterial;
 		Object.Destroy(old);
 	}
 

@@ -43,6 +43,7 @@ public class ShopScreenShotUtil : MonoBehaviour
         RenderTexture.active = null;  
         GameObject.Destroy(rt);  
         byte[] bytes = screenShot.EncodeToPNG();  
+        GameObject.Destroy(screenShot);
         string filename = imgPath;  
         System.IO.File.WriteAllBytes(filename, bytes);  
     }  

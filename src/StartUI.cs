@@ -62,10 +62,10 @@ public class StartUI : GameUIPanel
 
     public void Checkpoint_OnClick()
     {
-        m_CheckpointUI.gameObject.SetActive(true);
-
         if (mIsFadingOut)
             return;
+
+        m_CheckpointUI.gameObject.SetActive(true);
 
         AudioMgr.Inst.PlayButtonAudio();
 

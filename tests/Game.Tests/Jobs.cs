@@ -94,8 +94,14 @@ public class Jobs
         Assert.True(Drive(40f, () => { last = z - Ball.z; z = Ball.z; return GameData.Inst.IsRampPathPlayed; }), "no ramp bonus met");
         Host.Step();
         Assert.InRange((z - Ball.z) / last, 1.45f, 1.55f);
+        // The scene's tilt, 384.5, is no whole number of 0.6 steps from 380.
         Drive(1f);
-        Assert.Contains("camera 25.0", Scene.Screen());
+        Assert.Contains("camera 24.5", Scene.Screen());
+        Assert.Equal(4.5f, Gm.m_ObjectFollowCamera.localEulerAngles.x, 2);
+        Crash();
+        Home();
+        Assert.Contains("camera 20.0", Scene.Screen());
+        Assert.Equal(0f, Gm.m_ObjectFollowCamera.localEulerAngles.x, 2);
         NoErrors();
     }
 
