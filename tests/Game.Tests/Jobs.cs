@@ -38,17 +38,22 @@ public class Jobs
     {
         Fresh();
         PastTutorial();
+        // With this seed the round draws left, the side that Begin's speed already runs.
+        UnityEngine.Random.InitState(1);
         StartRound();
         Wait(0.5f);
         float x0 = Ball.x;
         Wait(0.1f);
         float before = Ball.x - x0;
+        // The ball runs the side its flag says (left is +x), which the follow camera turns to.
+        Assert.Equal(before > 0f, Gm.m_Hero.IsForwardLeft);
         Host.PressMouse();
         Host.Step();
         Host.Step();
         x0 = Ball.x;
         Wait(0.1f);
         Assert.True(before * (Ball.x - x0) < 0f, "a tap does not turn the ball");
+        Assert.Equal(Ball.x > x0, Gm.m_Hero.IsForwardLeft);
 
         float furthest = Gm.m_Spawner.FurthestTile.transform.position.z;
         Assert.True(Drive(30f, () => Ball.z < -1500f || !Gm.GameStarted) && Gm.GameStarted, "the round ended at " + Ball);
@@ -249,6 +254,8 @@ public class Jobs
             Drive(1f);
             int speed = int.Parse(rows[n].Split(',')[0]);
             Assert.InRange(z - Ball.z, speed * 0.605f - 0.01f, speed * 0.605f + 0.01f);
+            // Only the templates' stars, 1 to 3, are on the road (level 2's narrow path has none).
+            Assert.All(OnRoad<Star>(), s => Assert.InRange(s.m_StarNum, 1, 3));
             if (n == level) break;
             Assert.True(Drive(120f, () => EndShown), "level " + n + " did not end");
             Wait(1.6f);

@@ -110,7 +110,7 @@ static class Play
     }
 
     // The pooled objects of one kind that are on the road.
-    static T[] OnRoad<T>() where T : Component, IReturnable
+    public static T[] OnRoad<T>() where T : Component, IReturnable
     {
         FieldInfo f = typeof(ModulePool).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).First(x => x.FieldType == typeof(PoolPackage<T>));
         return ((PoolPackage<T>)f.GetValue(Gm.ObjectPool)).GetUsedObjects().Where(o => o.gameObject.activeInHierarchy).ToArray();
