@@ -1129,7 +1129,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		else if ( ! item.IsActivated) {
 			if(item.Name == "Ball (30)")
 			{
-				GameData.Inst.Coins += 1000;
+				AddCoin(1000);
 				m_GameOverUI.UpdateCoinText(false);
 			}
 			AnalysisMgr.Inst.OnAnalysisSDKCharge(unit, (int)(((float)100.0f) * item.PriceAmount), productID, "Item", recipt, signature, "cart");

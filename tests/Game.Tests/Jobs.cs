@@ -370,6 +370,9 @@ public class Jobs
             Assert.DoesNotMatch(@"\bAds\b", Panel("StartUI"));
             Assert.False(IxlatorIAPSDK.BannerShown);
             Assert.Contains("Business  0 NoAds noads cart", GameAnalytics.Events);
+            // The game started again keeps the gold ball's coins.
+            Build();
+            Assert.Equal(coins + 1000, GameData.Inst.Coins);
         }
         finally
         {
