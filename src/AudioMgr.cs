@@ -107,11 +107,11 @@ public class AudioMgr : MonoBehaviour
 	
 	
 	/// <summary>
-	/// These firework, diamond and coin effects ignore the IsAudioOn setting.
+	/// These firework, diamond and coin effects, like the others, play only while IsAudioOn is set.
 	/// </summary>
 	public void PlayFireworkAudio()
 	{
-		if (m_FireworkAudio != null )
+		if (mIsAudioOn && m_FireworkAudio != null )
 		{
 			m_FireworkAudio.Play();
 		}
@@ -119,28 +119,28 @@ public class AudioMgr : MonoBehaviour
 	
 	public void PlayFireworkAudio1()
 	{
-		if (m_FireworkAudio1 != null )
+		if (mIsAudioOn && m_FireworkAudio1 != null )
 		{
 			m_FireworkAudio1.Play();
 		}
 	}
 	public void PlayFireworkAudio2()
 	{
-		if (m_FireworkAudio2 != null )
+		if (mIsAudioOn && m_FireworkAudio2 != null )
 		{
 			m_FireworkAudio2.Play();
 		}
 	}
 	public void PlayFireworkAudio3()
 	{
-		if (m_FireworkAudio3 != null )
+		if (mIsAudioOn && m_FireworkAudio3 != null )
 		{
 			m_FireworkAudio3.Play();
 		}
 	}
 	public void PlayFireworkAudio4()
 	{
-		if (m_FireworkAudio4 != null )
+		if (mIsAudioOn && m_FireworkAudio4 != null )
 		{
 			m_FireworkAudio4.Play();
 		}
@@ -148,14 +148,14 @@ public class AudioMgr : MonoBehaviour
 	
 	public void PlayZuanShiAudio()
 	{
-		if (m_ZuanShiAudio != null )
+		if (mIsAudioOn && m_ZuanShiAudio != null )
 		{
 			m_ZuanShiAudio.Play();
 		}
 	}
 	public void PlayTiaoCoin()
 	{
-		if (m_TiaoCoin != null )
+		if (mIsAudioOn && m_TiaoCoin != null )
 		{
 			m_TiaoCoin.Play();
 		}

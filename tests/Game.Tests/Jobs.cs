@@ -404,6 +404,14 @@ public class Jobs
         Assert.False(AudioMgr.Inst.m_BackGroundAudio.isPlaying);
         Click("Settings");
         Assert.Contains(settings.m_SoundOffSprite.name, Panel("SettingsUI"));
+        // A level's win and its award play none of their sounds.
+        Click("Back");
+        PastTutorial();
+        PlayLevel("Level", 0);
+        Wait(1.6f);
+        Click("Start");
+        Wait(3f);
+        Assert.DoesNotContain(AudioMgr.Inst.GetComponentsInChildren<AudioSource>(true), a => a.isPlaying);
         NoErrors();
     }
 
