@@ -302,6 +302,7 @@ public partial class EdgeSpawner : MonoBehaviour
 		
 		// create ground
 		CreateEndPathGround (tPath);
+		CreateEdgeColliders (tPath);
 		
 		// add to mgr
 		pLevelMgr.AddPath (tPath);

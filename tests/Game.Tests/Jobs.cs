@@ -132,6 +132,16 @@ public class Jobs
         Assert.True(Gm.m_Hero.m_Renderer.enabled && AudioMgr.Inst.m_FallenAudio.isPlaying, "the round did not end at the road's edge");
         Wait(0.5f);
         Assert.True(Shown("EndUI"));
+
+        // A level's last path has its edges too.
+        Wait(1.1f);
+        Home();
+        Click("Checkpoint");
+        Click("Level", 0);
+        // Heading out from 30 short of the last path, the ball meets the side of the road before the finish line.
+        Assert.True(Drive(120f, () => Paths().OfType<EndPath>().Any(p => Ball.z < p.PathData.StartPos.z + 30f)), "the level's last path not reached");
+        Assert.True(Drive(20f, () => EndShown, () => 40f), "the ball left the level's last path and rolled on");
+        Assert.DoesNotContain(Gm.m_LevelWinSprite.name, Panel("LevelEndUI"));
         NoErrors();
     }
 
