@@ -214,10 +214,10 @@ public class EndUI : GameUIPanel {
     {
         this.m_CoinCountText.text = GameData.Inst.Coins + "/" + 500;
 
-        // Unity cannot start a coroutine on an inactive object, so animation is skipped when the
-        // panel is not in the hierarchy.
         // A count-up sets the text itself, step by step up to the new total.
         bool tCounting = this.gameObject.activeInHierarchy && pShowAnimation && GameData.Inst.Coins > this.mCoin;
+        // Unity cannot start a coroutine on an inactive object, so animation is skipped when the
+        // panel is not in the hierarchy.
         if (this.gameObject.activeInHierarchy && pShowAnimation) {
             StartCoroutine(this.DoUpdateCoinText());
         }
