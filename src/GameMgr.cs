@@ -26,7 +26,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 	[UnityEngine.HideInInspector]
 	public bool ChallengeStart;
 
-	private bool[] mLevelNumData;
+	private bool[] mStarsCollected;
 
 	[UnityEngine.HideInInspector]
 	public bool LevelStart;
@@ -126,7 +126,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 	private float INTERVAL_NEW_PATH = 100;
 
-	private bool first;
+	private bool mWonBefore;
 
 	private System.Collections.IEnumerator mUpdateCamCoroutine;
 
@@ -453,22 +453,22 @@ public class GameMgr : UnityEngine.MonoBehaviour
 				string str = "Level:10" + (m_LevelNum + 1).ToString ("00");
 				AnalysisMgr.Inst.OnAnalysisSDKLevelComplete (str);
 			}
-			first = GameData.Inst.Stars [m_LevelNum] [0];
+			mWonBefore = GameData.Inst.Stars [m_LevelNum] [0];
 			GameData.Inst.Stars [m_LevelNum] [0] = true;
 			this.mPrePath = null;
 			for(var i = 1;i < 4;i++)
 			{
-				if(mLevelNumData[i])
-				GameData.Inst.Stars[m_LevelNum][i] = mLevelNumData[i];
+				if(mStarsCollected[i])
+				GameData.Inst.Stars[m_LevelNum][i] = mStarsCollected[i];
 			}
 		} else {
-			first = GameData.Inst.ChallengeStars [m_ChallengeNum] [0];
+			mWonBefore = GameData.Inst.ChallengeStars [m_ChallengeNum] [0];
 			GameData.Inst.ChallengeStars [m_ChallengeNum] [0] = true;
 			this.mPrePath = null;
 			for(var i = 1;i < 4;i++)
 			{
-				if(mLevelNumData[i])
-					GameData.Inst.ChallengeStars[m_ChallengeNum][i] = mLevelNumData[i];
+				if(mStarsCollected[i])
+					GameData.Inst.ChallengeStars[m_ChallengeNum][i] = mStarsCollected[i];
 			}
 		}
 		GameData.Inst.RoundCountSinceInstalled--;
@@ -509,7 +509,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 	public System.Collections.IEnumerator Award()
 	{
 		int coin = 0;
-		if (!first) {
+		if (!mWonBefore) {
 			GameData.Inst.Coins += 20;
 			coin = 20;
 		}
@@ -519,7 +519,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		this.UpdateGameData();
 
 		yield return new UnityEngine.WaitForSeconds (0.25f);
-		if (m_RoundStarCount != 0 || !first) {
+		if (m_RoundStarCount != 0 || !mWonBefore) {
 			this.m_ButtonUI.ShowCollidingEffect ();
 			AudioMgr.Inst.PlayZuanShiAudio();
 
@@ -590,8 +590,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		RoundMgr.Inst.OnRoundEnding();
 
 		yield return new UnityEngine.WaitForEndOfFrame();
-		int roundCount = GameData.Inst.RoundCount;
-		if (roundCount >= 5) {
+		if (GameData.Inst.RoundCount >= 5) {
 			TallaFen.Tools.IAP.IxlatorIAPSDK.showIRate();
 		}
 
@@ -618,15 +617,13 @@ public class GameMgr : UnityEngine.MonoBehaviour
 	{
 		TallaFen.Tools.Shop.IShopItem playingItem;
 		if (this.mCurrentShopItem.UnlockType == TallaFen.Tools.Shop.ItemUnlockType.RandomItem) {
-			TallaFen.Tools.Shop.IShopItem randomItem = TallaFen.Tools.Shop.Shop.Inst.GetRandomItem();
-			playingItem = randomItem;
+			playingItem = TallaFen.Tools.Shop.Shop.Inst.GetRandomItem();
 		}
 		else {
 			playingItem = this.mCurrentShopItem;
 		}
 		this.mItemPlaying = playingItem;
-		TallaFen.Tools.Shop.IShopItem currentPlayingShopItem = this.mItemPlaying;
-		this.SwitchHeroSkin(currentPlayingShopItem);
+		this.SwitchHeroSkin(this.mItemPlaying);
 	}
 
 	internal void ShowShop()
@@ -664,14 +661,14 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		this.m_HeroController.ResetHero();
 		this.m_Spawner.LevelReset();
 
-		mLevelNumData = new bool[4];
+		mStarsCollected = new bool[4];
 
 		if (this.mUpdateCamCoroutine != null) base.StopCoroutine(this.mUpdateCamCoroutine);
 		this.m_CameraController.transform.position = this.mCameraStartPos;
 		this.m_CameraController.transform.localEulerAngles = this.mCamStartRotation;
 		this.m_ObjectFollowCamera.localEulerAngles = this.mFollowStartRotation;
 		this.m_CameraController.enabled = true;
-		this.m_Spawner.CreateStartObjects(3);
+		this.m_Spawner.CreateStartObjects(START_PATH_COUNT);
 		this.ReloadHero();
 		SceneMgr.Inst.SwitchTheme();
 
@@ -694,7 +691,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		this.m_CameraController.transform.localEulerAngles = this.mCamStartRotation;
 		this.m_ObjectFollowCamera.localEulerAngles = this.mFollowStartRotation;
 		this.m_CameraController.enabled = true;
-		this.m_Spawner.CreateStartObjects(3);
+		this.m_Spawner.CreateStartObjects(START_PATH_COUNT);
 		this.ReloadHero();
 		SceneMgr.Inst.SwitchTheme();
 		this.mBallDistanceMoved = 0f;
@@ -769,11 +766,11 @@ public class GameMgr : UnityEngine.MonoBehaviour
 	}
 	public void hero_starCollided(Star pObject)
 	{
-		int m_LevelNumData = pObject.GetComponent<Star>().m_StarNum;
+		int starNum = pObject.GetComponent<Star>().m_StarNum;
 		this.m_RoundStarCount++;
 		AudioMgr.Inst.PlayCoinAudio();
 		pObject.ShowCollidingEffect();
-		mLevelNumData[m_LevelNumData] = true;
+		mStarsCollected[starNum] = true;
 	}
 	public void hero_coinCollided(Coin pObject)
 	{
@@ -843,9 +840,8 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		if (this.mTutorialCtrler.Started) {
 			return;
 		}
-		Tile tile = pTile;
-		if (tile.Bird != null) {
-			tile.Bird.PlayEscapeAnimation();
+		if (pTile.Bird != null) {
+			pTile.Bird.PlayEscapeAnimation();
 		}
 	}
 
@@ -918,9 +914,9 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 	private void finshRewardedVedioCallBack(string videoTag)
 	{
-		int num = UnityEngine.Random.Range(50, 50);
-		GameMgr.Inst.AddCoin(num);
-		GameMgr.Inst.m_GameOverUI.OnVideoAdsFinished(true, num);
+		int coins = UnityEngine.Random.Range(50, 50);
+		GameMgr.Inst.AddCoin(coins);
+		GameMgr.Inst.m_GameOverUI.OnVideoAdsFinished(true, coins);
 	}
 
 	private void AppWallClickCallBack(string AppWallTag)
@@ -968,9 +964,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 	public void WhetherLevelRound()
 	{
-		int roundCountSinceInstalled = GameData.Inst.RoundCountSinceInstalled;
-		bool levelRoundWhether = GameData.Inst.LevelRoundWhether;
-		if (roundCountSinceInstalled > 0 && !levelRoundWhether) {
+		if (GameData.Inst.RoundCountSinceInstalled > 0 && !GameData.Inst.LevelRoundWhether) {
 			this.m_Hint.SetActive (true);
 			this.m_HintImage.SetActive (true);
 			GameData.Inst.LevelRoundWhether = true;
@@ -997,7 +991,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 			}
 		}
 		else {
-			base.Invoke("ShowPushAd", 2f);
+			base.Invoke("ShowPushAd", FETCH_TIME);
 		}
 	}
 
@@ -1028,7 +1022,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		GameData.Inst.RoundCount++;
 		GameData.Inst.RoundCountSinceInstalled++;
 		GameData.Inst.LastScore = score;
-		base.Invoke("SaveScore", 1f);
+		base.Invoke("SaveScore", SAVE_DELAY);
 	}
 
 	private void SaveScore()
@@ -1050,8 +1044,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 	private void Shop_ItemActivated(TallaFen.Tools.Shop.IShopItem obj)
 	{
-		TallaFen.Tools.Shop.IShopItem item= obj;
-		AnalysisMgr.Inst.OnItemUnlockEvent(item);
+		AnalysisMgr.Inst.OnItemUnlockEvent(obj);
 	}
 
 	private void Shop_NoAdsReturned(bool pResult)
@@ -1063,9 +1056,8 @@ public class GameMgr : UnityEngine.MonoBehaviour
 		}
 	}
 
-	private void Shop_ButtonClicked(System.Collections.Generic.Dictionary<string, object> obj)
+	private void Shop_ButtonClicked(System.Collections.Generic.Dictionary<string, object> dictionary)
 	{
-		System.Collections.Generic.Dictionary<string, object> dictionary = obj;
 		TallaFen.Tools.Shop.View.ShopButtonType shopButtonType = (TallaFen.Tools.Shop.View.ShopButtonType)((int)dictionary["ButtonType"]);
 		TallaFen.Tools.Shop.IShopItem shopItem = (TallaFen.Tools.Shop.IShopItem)dictionary["Item"];
 		string eventName = string.Empty;
@@ -1123,7 +1115,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 
 		if (item == null) {
 			if (!TallaFen.Tools.Shop.Shop.Inst.IsNoAds) {
-				AnalysisMgr.Inst.OnAnalysisSDKCharge(unit, (int)(((float)100.0f) * TallaFen.Tools.Shop.Shop.Inst.NoadsPriceAmount), productID, "NoAds", recipt, signature, "cart");
+				AnalysisMgr.Inst.OnAnalysisSDKCharge(unit, (int)(100.0f * TallaFen.Tools.Shop.Shop.Inst.NoadsPriceAmount), productID, "NoAds", recipt, signature, "cart");
 			}
 		}
 		else if ( ! item.IsActivated) {
@@ -1132,7 +1124,7 @@ public class GameMgr : UnityEngine.MonoBehaviour
 				AddCoin(1000);
 				m_GameOverUI.UpdateCoinText(false);
 			}
-			AnalysisMgr.Inst.OnAnalysisSDKCharge(unit, (int)(((float)100.0f) * item.PriceAmount), productID, "Item", recipt, signature, "cart");
+			AnalysisMgr.Inst.OnAnalysisSDKCharge(unit, (int)(100.0f * item.PriceAmount), productID, "Item", recipt, signature, "cart");
 		}
 	}
 
