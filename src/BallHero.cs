@@ -49,7 +49,7 @@ public class BallHero : MonoBehaviour {
     private Vector3
         mSpeed = new Vector3(15f, 0f, -80f),
         mRotateSpeed = new Vector3(-1200f, 0f, -600f);
-    private int mSpeed_x;
+    private int mForwardSpeed;
     private float mSpeedX, mSpeedY, mSpeedZ, mRotateSpeedX, mRotateSpeedY, mRotateSpeedZ,
                   mShadowAlpha,mTimeElapsed, mDefaultZPos;
     private bool mWillSpeedUp = true;
@@ -146,12 +146,12 @@ public class BallHero : MonoBehaviour {
         mCrossBorder = false;
         // At the start of a level, the forward speed comes from the CSV hero speed and is made
         // negative, because the ball moves along -z.
-        mSpeed_x = CSVFileHelper.m_HeroSpeed;
+        mForwardSpeed = CSVFileHelper.m_HeroSpeed;
         Vector3 speed;
         if (levelStart)
         {
             speed = m_Speed;
-            speed.z = -mSpeed_x;
+            speed.z = -mForwardSpeed;
         }
         else
         {
@@ -208,7 +208,7 @@ public class BallHero : MonoBehaviour {
         Vector3 velocity = mSpeed;
         velocity.z = VELOCITY_SLOWDOWN_VERTICAL;
         velocity.y = -20;
-        velocity.x = velocity.x > 0 ? VELOCITY_SLOWDOWN_HORIZONTAL : -10;
+        velocity.x = velocity.x > 0 ? VELOCITY_SLOWDOWN_HORIZONTAL : -VELOCITY_SLOWDOWN_HORIZONTAL;
 
 		Speed = Vector3.zero;
 
@@ -406,8 +406,7 @@ public class BallHero : MonoBehaviour {
         mObstacleCollied = true;
         SetVisible(false);
         Vector3 position = transform.position;
-        BonusCoinEffect effect = m_CollideEffect;
-        effect.ShowCollidingEffect(position);
+        m_CollideEffect.ShowCollidingEffect(position);
         // Uses the same free fall as leaving the road, after hiding the ball and playing the hit
         // effect.
         BeginFreeFall();
