@@ -346,7 +346,7 @@ public partial class EdgeSpawner : MonoBehaviour
 		CreatePathGround (tPath);
 		CreateCoins (tPath);
 		CreateStars (tPath);
-		CreateStartColliders (tPath);
+		CreateNarrowEdgeColliders (tPath);
 		
 		pLevelMgr.AddPath (tPath);
 	}
@@ -640,11 +640,10 @@ public partial class EdgeSpawner : MonoBehaviour
 			{
 				tWall.AnimationEnabled = true;
 				
-				bool tFlag = Utility.RandomBool();
-				float tValue = tFlag ? -3 : 3;
+				float tShiftX = Utility.RandomBool() ? -3 : 3;
 				if(tWall.AnimationEnabled)
 				{
-					tPos.x += tValue;
+					tPos.x += tShiftX;
 				}
 			}
 			tWall.Trans.position = tPos;
@@ -963,7 +962,7 @@ public partial class EdgeSpawner : MonoBehaviour
 	/// Puts the narrow strip's two edges along its sides, at its HorizontalOffset and over its
 	/// length, as CreateEdgeColliders(IDoubleNarrowPath) does for each lane.
 	/// </summary>
-	private void CreateStartColliders(INarrowPath pPath)
+	private void CreateNarrowEdgeColliders(INarrowPath pPath)
 	{
 		INarrowPathData tData = pPath.PathData as INarrowPathData;
 		Vector3 tPos = Utility.TransFowardThePath (tData.StartPos, tData.Length * 0.5f);

@@ -87,18 +87,18 @@ public class LevelGenerator : MonoBehaviour, ILevelGenerator
         LevelData data = new LevelData(pStartPos, pEndPos);
         IPathData pathData;
         PathTemplate pathTemplate;
-        RoadType ty =RoadType.Narrow;
+        RoadType preRoadType =RoadType.Narrow;
         while (remainLength > 0) {
             pathTemplate = ((LevelSection)Utility<object>.GetRandomItem(pTemplate)).Template;
-            if (pathTemplate.Data.RoadType == ty &&
-                (ty == RoadType.Narrow ||
-                 ty == RoadType.Ramp ||
-                 ty == RoadType.BrokenNarrow ||
-                 ty == RoadType.DoubleNarrow)) {
+            if (pathTemplate.Data.RoadType == preRoadType &&
+                (preRoadType == RoadType.Narrow ||
+                 preRoadType == RoadType.Ramp ||
+                 preRoadType == RoadType.BrokenNarrow ||
+                 preRoadType == RoadType.DoubleNarrow)) {
                 continue;
             }
 
-            ty = pathTemplate.Data.RoadType;
+            preRoadType = pathTemplate.Data.RoadType;
             newStartPos.x = pStartPos.x;
             newStartPos.y = pStartPos.y;
             pathData = CreatePathData(newStartPos, pathTemplate);
@@ -119,12 +119,9 @@ public class LevelGenerator : MonoBehaviour, ILevelGenerator
         if (GameData.Inst.LastScore > 35) {
             levelSection = m_NormalTemplates;
         }
-		IPathData pathData;
 		PathTemplate pathTemplate;
         pathTemplate = ((LevelSection)Utility<object>.GetRandomItem(levelSection)).Template;
-        pathData = CreatePathData(pStartPos, pathTemplate);
-
-        return pathData;
+        return CreatePathData(pStartPos, pathTemplate);
     }
 
     public IPathData CreateTutorialData(Vector3 pStartPos) 
@@ -152,13 +149,10 @@ public class LevelGenerator : MonoBehaviour, ILevelGenerator
             pathIndex++;
         }
 
-        IPathData pathData;
         PathTemplate pathTemplate;
         pathTemplate = levelSection[pathLevelIndex].Template;
 
-        pathData = CreatePathData(pStartPos, pathTemplate);
-        
-        return pathData;
+        return CreatePathData(pStartPos, pathTemplate);
     }
 
     public void Reset()
@@ -168,21 +162,17 @@ public class LevelGenerator : MonoBehaviour, ILevelGenerator
 
     public IPathData CreateLevelPathData (Vector3 pStartPos, int index)
     {
-        IPathData pathData;
         PathTemplate pathTemplate;
-        LevelSection pLevelData;
+        LevelSection levelSection;
         if (index < m_LevelTemplates.m_LevelTemplate.Length) {
-            pLevelData = m_LevelTemplates.m_LevelTemplate[index];
+            levelSection = m_LevelTemplates.m_LevelTemplate[index];
         } else {
             pathTemplate = m_LevelEndTemplate.Template;
-            pathData = CreatePathData(pStartPos, pathTemplate);
-            return pathData;
+            return CreatePathData(pStartPos, pathTemplate);
         }
 
-        pathTemplate = pLevelData.Template;
-        pathData = CreatePathData(pStartPos, pathTemplate);
-
-        return pathData;
+        pathTemplate = levelSection.Template;
+        return CreatePathData(pStartPos, pathTemplate);
     }
 
     public IPathData CreatePathData(Vector3 pStartPos, PathLevel pPathLevel)
@@ -210,13 +200,10 @@ public class LevelGenerator : MonoBehaviour, ILevelGenerator
             pathIndex++;
         }
 
-        IPathData pathData;
         PathTemplate pathTemplate;
         pathTemplate = levelSection[pathLevelIndex].Template;
 
-        pathData = CreatePathData(pStartPos, pathTemplate);
-
-        return pathData;
+        return CreatePathData(pStartPos, pathTemplate);
     }
 
     public float DistanceBetweenPaths {
