@@ -36,8 +36,7 @@ public class CoinData : IShallowCloneable<CoinData>, System.ICloneable
 
     public object Clone()
     {
-        CoinData temp = new CoinData(this);
-        return temp;
+        return new CoinData(this);
     }
 
     public CoinData ShallowClone()
@@ -51,16 +50,16 @@ public class CoinData : IShallowCloneable<CoinData>, System.ICloneable
     }
 
     /// <summary>
-    /// x is drawn from [m_MinX, m_MaxX]. y runs from 0 up to mRoadLength along the road.
+    /// x is drawn from [m_MinX, m_MaxX]. y runs from 0 up to pRoadLength along the road.
     /// </summary>
-    public void GenerateCoinPos(float mRoadLength)
+    public void GenerateCoinPos(float pRoadLength)
     {            
         for (int a = 0; a < mCoinPositions.Length; a++)
         {
             Vector2 lPos = mCoinPositions[a];
 
             lPos.x = Random.Range(m_MinX, m_MaxX);
-            lPos.y = Random.Range(0, mRoadLength);
+            lPos.y = Random.Range(0, pRoadLength);
 
             mCoinPositions[a] = lPos;
         }

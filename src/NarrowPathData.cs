@@ -51,8 +51,7 @@ public class NarrowPathData : PathData, INarrowPathData
         
         holder.EndPos = Utility<object>.TransFowardThePath(holder.StartPos, holder.Length);
 
-        CoinData coinHolder = holder.CoinData;
-        coinHolder.GenerateCoinPos(holder.Length);
+        holder.CoinData.GenerateCoinPos(holder.Length);
 
         if(holder.StarData != null)
         {

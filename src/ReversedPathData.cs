@@ -46,8 +46,7 @@ public class ReversedPathData : PathData, IReversedPathData
         // Mirrors every wall across x = 0 when IsWallReversed is set.
         if (holder.IsWallReversed) holder.ReverseWalls();
 
-        CoinData coinHolder = holder.CoinData;
-        coinHolder.GenerateCoinPos(holder.Length);
+        holder.CoinData.GenerateCoinPos(holder.Length);
 
         if(starHolder != null)
         {

@@ -25,8 +25,7 @@ public class Star : ReturnableObject, IObjCanBeDisabled
     {
         // Spins 3 degrees a frame about local y, so speed follows frame rate: 180 degrees a second
         // at 60 fps.
-        Vector3 v = new Vector3(0, 3, 0);
-        transform.Rotate(v);
+        transform.Rotate(new Vector3(0, 3, 0));
     }
 
     /// <summary>
