@@ -278,8 +278,7 @@ public class AudioMgr : MonoBehaviour
 			}
 			else
 			{
-				float lastTime = mCoinAudioTime;
-				float interval = time - lastTime;
+				float interval = time - mCoinAudioTime;
 				if (interval <= COIN_INTERVAL_MAX)
 				{//play continuously
 					pIndex = mLastCoinAudioClipIndex;

@@ -193,11 +193,11 @@ public class Localization
             {
                 string textKey = node.Attributes.GetNamedItem(XML_ATTRIBUTE_NAME).Value;
                 string textValue = string.Empty;
-                foreach(XmlNode nodeType in node)
+                foreach(XmlNode languageNode in node)
                 {
-                    if (nodeType.LocalName == _language)
+                    if (languageNode.LocalName == _language)
                     {
-                        textValue = string.IsNullOrEmpty(nodeType.InnerText) ? string.Empty : nodeType.InnerText;
+                        textValue = string.IsNullOrEmpty(languageNode.InnerText) ? string.Empty : languageNode.InnerText;
 
                         if (_content.ContainsKey(textKey))
                         {
@@ -210,9 +210,9 @@ public class Localization
                         }
                     }
 
-                    if (nodeType.LocalName == LANGUAGE_DEFAULT)
+                    if (languageNode.LocalName == LANGUAGE_DEFAULT)
                     {
-                        textValue = string.IsNullOrEmpty(nodeType.InnerText) ? string.Empty : nodeType.InnerText;
+                        textValue = string.IsNullOrEmpty(languageNode.InnerText) ? string.Empty : languageNode.InnerText;
 
                         if (_defaultContent.ContainsKey(textKey))
                         {

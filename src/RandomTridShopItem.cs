@@ -60,8 +60,7 @@ public class RandomTridShopItem : MonoBehaviour, IShopItem
     //
     private void RotateSelf()
     {
-        GameObject obj = gameObject;
-        Transform trans = obj.transform;
+        Transform trans = gameObject.transform;
 
         Vector3 euler = trans.rotation.eulerAngles;
         float toAngle = euler.y + Time.deltaTime * m_RotateSpeed;

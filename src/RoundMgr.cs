@@ -103,9 +103,9 @@ public class RoundMgr : MonoBehaviour
 		return GetOperation(GameData.Inst);
 	}
 
-	public RoundEndOperationType GetOperation(GameData pRoundData)
+	public RoundEndOperationType GetOperation(GameData pGameData)
 	{
-		GameData data = pRoundData;
+		GameData data = pGameData;
 		// First-install milestones are checked before the looped schedule and take priority over
 		// ads.
 		if(data.RoundCountSinceInstalled == ROUND_FIRST_GIFT)
@@ -139,8 +139,7 @@ public class RoundMgr : MonoBehaviour
 				    return RoundEndOperationType.None;
                 
 		    case ROUND_FIRST_GIFT:
-                bool isGive = UpdateGiftTime();
-				return isGive ? RoundEndOperationType.GiftCoin : RoundEndOperationType.ShowGiftCountdown;
+				return UpdateGiftTime() ? RoundEndOperationType.GiftCoin : RoundEndOperationType.ShowGiftCountdown;
 
 		    case ROUND_LOTTERY:
                 if(!Shop.Inst.IsNoAds)
@@ -178,8 +177,7 @@ public class RoundMgr : MonoBehaviour
     }
     public void OnRoundEnded()
     {
-        RoundEndOperationType type = mCurOperationType;
-        switch (type)
+        switch (mCurOperationType)
         {
             case RoundEndOperationType.FirstGiftCoin:
                 GameMgr.Inst.AddCoin(500);

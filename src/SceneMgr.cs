@@ -107,8 +107,7 @@ public class SceneMgr : MonoBehaviour
         if (pConfig == null) {
             return false;
         }
-        GraphicConfig config = pConfig;
-        string[] names = config.m_InvalidBallNames;
+        string[] names = pConfig.m_InvalidBallNames;
         if (names == null) {
             return false;
         }

@@ -44,8 +44,7 @@ public class ShopScreenShotUtil : MonoBehaviour
         GameObject.Destroy(rt);  
         byte[] bytes = screenShot.EncodeToPNG();  
         GameObject.Destroy(screenShot);
-        string filename = imgPath;  
-        System.IO.File.WriteAllBytes(filename, bytes);  
+        System.IO.File.WriteAllBytes(imgPath, bytes);  
     }  
 
     public static string GetPicturePath()

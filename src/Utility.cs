@@ -55,8 +55,7 @@ public class Utility<T>
 
         foreach (IProbability item in pItems)
         {
-            float probability = item.Probability;
-            int rangeSize = Mathf.FloorToInt(probability * 1000000f);
+            int rangeSize = Mathf.FloorToInt(item.Probability * 1000000f);
 
             rangeStart = rangeEnd + 1;
             rangeEnd = rangeStart + rangeSize - 1;
@@ -215,8 +214,7 @@ public class Utility<T>
     public static bool IsIPad()
     {
         string model = SystemInfo.deviceModel.ToLower().Trim();
-        bool isIPad = model.StartsWith("ipad");
-        return isIPad;
+        return model.StartsWith("ipad");
     }
 
     /// <summary>
